@@ -51,7 +51,7 @@ public class AdMob : MonoBehaviour
 	/// the first ad closes replaces the pending reward.
 	/// </summary>
 	public enum REWARD_TYPE{
-		COINS,REVIVE,WEAPON_UPGRADE,UNLOCK_HIGHWAY_LEVEL, DAILY_BONUS_BOOST, GAME_OVER_COIN_BOOST, NONE
+		COINS,REVIVE,WEAPON_UPGRADE,UNLOCK_HIGHWAY_LEVEL, DAILY_BONUS_BOOST, GAME_OVER_COIN_BOOST, UNLOCK_LOOTBOX, NONE
 	}
 	[HideInInspector]
 	public REWARD_TYPE currentRewardType;

@@ -80,9 +80,9 @@ public class ChaseModeRodView : MonoBehaviour {
 		}
 		else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.MULTIPLAYER)
 		{
-			// The MINOR role drives the taxi against a police opponent; the other role swaps the
+			// The TAXI_AS_PLAYER role drives the taxi against a police opponent; the other role swaps the
 			// pair.
-			if (MultiplayerManager.instance.currentMultiplayerRole == MultiplayerManager.ROLE_TYPE.MINOR)
+			if (MultiplayerManager.instance.currentMultiplayerRole == MultiplayerManager.MultiplayerModeType.TAXI_AS_PLAYER)
 			{
 				float playerPosX = TaxiAsPlayer.thisPosition.x;
 				float playerPosY = TaxiAsPlayer.thisPosition.y;

@@ -84,7 +84,7 @@ public class GameOverScreenPanel : MonoBehaviour
             PlayerPrefs.SetInt("GameCounter_DashMode", PlayerPrefs.GetInt("GameCounter_DashMode", 0) + 1);
             GoogleAnalyticsV4.instance.LogEvent("SuspectsRemovedInCurrentGame_DashMode:Game" + PlayerPrefs.GetInt("GameCounter_DashMode", 0).ToString("D4") + ":" + gameController.numOfSuspectsEliminated.ToString("D4"));
 
-            if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE)
+            if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE)
             {
                 genericGameOver.SetActive(false);
                 gameOverForDashModeChallenge.SetActive(true);
@@ -148,7 +148,7 @@ public class GameOverScreenPanel : MonoBehaviour
 
         // Challenge rounds only set texts and confetti here; the coin formula, bonus-coin button
         // and fireworks in the other branch are skipped.
-        if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE)
+        if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE)
         {
             if (!gameController.isGameWon)
             {

@@ -375,7 +375,7 @@ public class GamePlayController : MonoBehaviour
         {
             if (MultiplayerManager.instance.currentMultiplayerRole == MultiplayerManager.MultiplayerModeType.POLICE_AS_PLAYER)
             {
-                PoliceAsPlayerInMultiplayer.gameEnded += onGameEnd;
+                PoliceAsPlayer.gameEnded += onGameEnd;
             }
             else
             {
@@ -556,7 +556,7 @@ public class GamePlayController : MonoBehaviour
         {
             if (MultiplayerManager.instance.currentMultiplayerRole == MultiplayerManager.MultiplayerModeType.POLICE_AS_PLAYER)
             {
-                PoliceAsPlayerInMultiplayer.gameEnded -= onGameEnd;
+                PoliceAsPlayer.gameEnded -= onGameEnd;
             }
             else
             {
@@ -1650,7 +1650,7 @@ public class GamePlayController : MonoBehaviour
                 MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.DOUBLE_ATTACK_DEATH_MODE)
         {
             //if two way we have more lanes( more spawn options)
-            if (MainMenuNew.currentWayMode == MainMenuNew.WAY.SINGLE_WAY)
+            if (MainMenuNew.currentWayMode == MainMenuNew.WAY.ONE_WAY)
             {
                 // Spawns 2000 units ahead. The int Range gives x from -28 to 27.
                 trafficObj.transform.localPosition = new Vector3(UnityEngine.Random.Range(-28, 28), 0.0f, playerObj.transform.localPosition.z + 2000.0f);

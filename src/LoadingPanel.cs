@@ -24,8 +24,8 @@ public class LoadingPanel : MonoBehaviour
             deathModeText.gameObject.SetActive(false);
             warningDeathModeText.gameObject.SetActive(false);
             // Outside death mode, exactly one tip shows. It is the police tip only for
-            // ASA_POLICE_ONLY; every other hunt mode gets the taxi tip.
-            if (MainMenuNew.currentHuntMode == MainMenuNew.HuntMode.ASA_POLICE_ONLY)
+            // POLICE_AS_PLAYER; every other hunt mode gets the taxi tip.
+            if (MainMenuNew.currentHuntMode == MainMenuNew.HuntModeType.POLICE_AS_PLAYER)
             {
                 tipForPoliceAsPlayer.gameObject.SetActive(true);
                 tipForTaxiAsPlayer.gameObject.SetActive(false);

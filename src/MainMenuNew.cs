@@ -37,12 +37,16 @@ public class MainMenuNew : MonoBehaviour
     public enum SubGameMode
     {
         CHALLENGE_MODE_DASH_MODE, ENDLESS_HUNT_MODE_DASH_MODE, MULTIPLAYER,
-        CHALLENGE_MODE_DEATH_MODE, ENDLESS_HUNT_MODE_DEATH_MODE, DOUBLE_ATTACK_DEATH_MODE, MULTIPLAYER_DEATH_MODE, NONE
+        CHALLENGE_MODE_DEATH_MODE, ENDLESS_HUNT_MODE_DEATH_MODE, DOUBLE_ATTACK_DEATH_MODE, MULTIPLAYER_DEATH_MODE, NONE,
+        // Modes of other versions of the game that scripts still test for; nothing here selects them.
+        NORMAL, ENDLESS_HUNT_MODE_COINS, ENDLESS_CHASE_MODE_RACE_MODE, OPEN_WORLD_MODE
     }
 
     public enum MainGameMode
     {
-        QUICK_RACE, DASH_MODE, DEATH_MODE
+        QUICK_RACE, DASH_MODE, DEATH_MODE,
+        // Modes of other versions of the game that scripts still test for; nothing here selects them.
+        ESCAPE_MODE, STORY_MODE, TIME_TRIAL_MODE, COIN_MODE, CHALLENGE_MODE
     }
 
 

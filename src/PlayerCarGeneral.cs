@@ -18,7 +18,7 @@ public class PlayerCarGeneral : MonoBehaviour {
 	private PoliceAsPlayer playerCarPolice;
 	private PoliceAsPlayer_DeathMode playerCarPolice_DeathMode;
 	private PoliceAsPlayer_DeathMode_DoubleAttack playerCarPolice_DeathMode_DoubleAttack;
-	private PoliceAsPlayerInMultiplayer playerCarPoliceInMultiplayer;
+	private PoliceAsPlayer playerCarPoliceInMultiplayer;
 	private TaxiAsPlayerInMultiplayer taxiCarPoliceInMultiplayer;
 	private TaxiAsPlayer taxiAsPlayer;
 
@@ -69,8 +69,8 @@ public class PlayerCarGeneral : MonoBehaviour {
 			taxiAsPlayer.gamePlayController = gamePlayController;
 		}else if(this.isThisPoliceInMultiPlayer)
 		{
-			if(this.gameObject.GetComponent<PoliceAsPlayerInMultiplayer>() != null){
-				playerCarPoliceInMultiplayer = this.gameObject.GetComponent<PoliceAsPlayerInMultiplayer>();
+			if(this.gameObject.GetComponent<PoliceAsPlayer>() != null){
+				playerCarPoliceInMultiplayer = this.gameObject.GetComponent<PoliceAsPlayer>();
 				playerCarPoliceInMultiplayer.gamePlayController = gamePlayController;
 			}
 		}else if(this.isThisTaxiInMultiplayer)

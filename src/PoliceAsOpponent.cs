@@ -147,9 +147,9 @@ public class PoliceAsOpponent : MonoBehaviour
             health = 100f;
             originalHealth = 100f;
         }
-        else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE)
+        else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE)
         {
-            if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_0)
+            if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_1000)
             {
                 health = 200f;
                 originalHealth = 200f;
@@ -403,7 +403,7 @@ public class PoliceAsOpponent : MonoBehaviour
                 {
                     base.StartCoroutine(this.BlinkPoliceCar());
                 }
-                else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE)
+                else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE)
                 {
                     base.StartCoroutine(this.EndChallengeMode());
                 }
@@ -750,7 +750,7 @@ public class PoliceAsOpponent : MonoBehaviour
         GoogleAnalyticsV4.instance.LogEvent("ChallengeModeResult:Challenge Completed");
         this.gamePlayController.challengeModeResultText.color = Color.green;
         // The reward grows with the bet: 2000, 3000 or 4000 coins.
-        if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_0)
+        if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_1000)
         {
             this.gamePlayController.challengeModeRewardText.text = "Reward - 2000";
             GeneralManager.instance.SetTotalCoins(GeneralManager.instance.GetTotalCoins() + 2000);

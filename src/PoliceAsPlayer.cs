@@ -151,9 +151,9 @@ public class PoliceAsPlayer : MonoBehaviour
 			health = 100f;
 			originalHealth = 100f;
 		}
-		else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_1v1 || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
+		else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
 		{
-			if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_NOVICE)
+			if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_1000)
 			{
 				health = 200f;
 				originalHealth = 200f;
@@ -283,7 +283,7 @@ public class PoliceAsPlayer : MonoBehaviour
 		}
 		// Both paths set isGameEnded, so the guard at the top stops this from running again next
 		// frame.
-		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_1v1 || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
+		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
 		{
 			StartCoroutine(ShowChallengeResult());
 		}
@@ -535,7 +535,7 @@ public class PoliceAsPlayer : MonoBehaviour
 		{
 			// Outside dash and 1v1, whatever the car hits must carry trafficCar. isJustCollided
 			// skips repeated contacts with the same car.
-			if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_1v1 && incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
+			if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
 			{
 				return;
 			}
@@ -576,7 +576,7 @@ public class PoliceAsPlayer : MonoBehaviour
 					Vector3 position = new Vector3(incomingCollision.gameObject.transform.position.x, incomingCollision.gameObject.transform.position.y + 4f, incomingCollision.gameObject.transform.position.z);
 					gamePlayController.ShowCollidePenalty(position);
 				}
-				else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_1v1)
+				else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE)
 				{
 					Debug.Log("CollodingTag:" + incomingCollision.gameObject.tag);
 					if (isCarBlinking)
@@ -610,7 +610,7 @@ public class PoliceAsPlayer : MonoBehaviour
 						ShowRedRedParticles();
 						if (health <= 0f)
 						{
-							if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_1v1)
+							if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE)
 							{
 								StartCoroutine(ShowChallengeResult());
 							}

@@ -26,7 +26,7 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
     [HideInInspector] public Vector3 thisRotation = new Vector3();
 
     private GamePlayController gamePlayController;
-    private PoliceAsPlayerInMultiplayer policeCarCntrl;
+    private PoliceAsPlayer policeCarCntrl;
 
     public Rigidbody rigidBody;
 
@@ -83,7 +83,7 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
     {
         opponentAheadArrow.gameObject.SetActive(true);
         opponentBackArrow.gameObject.SetActive(true);
-        policeCarCntrl = GameObject.FindWithTag("Player").GetComponent<PoliceAsPlayerInMultiplayer>();
+        policeCarCntrl = GameObject.FindWithTag("Player").GetComponent<PoliceAsPlayer>();
         tilt = tilt * 2 * 1.25f;
         transform.localPosition = new Vector3(10, transform.localPosition.y, transform.localPosition.z);
         Debug.Log("transform.position:" + transform.localPosition);
@@ -272,7 +272,7 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
         rigidBody.velocity = Vector3.zero;
         gamePlayController.numOfSuspectsEliminated++;
         PlayerPrefs.SetInt("TotalSuspectsEliminated", PlayerPrefs.GetInt("TotalSuspectsEliminated", 0) + 1);
-        policeCarCntrl.UpdateHealth(20);
+        policeCarCntrl.SetHealth(20);
         gamePlayController.suspectNeutralizedPanel.SetActive(true);
         transform.localRotation = Quaternion.Euler(0, 0, 0);
         iTween.RotateTo(gameObject, new Vector3(0, 0, 0), 0.6f);

@@ -209,9 +209,9 @@ public class TaxiAsOpponent : MonoBehaviour
 			health = 100f;
 			originalHealth = 100f;
 		}
-		else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_NORMAL || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
+		else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
 		{
-			if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_500)
+			if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_1000)
 			{
 				health = 200f;
 				originalHealth = 200f;
@@ -770,8 +770,8 @@ public class TaxiAsOpponent : MonoBehaviour
 		gamePlayController.challengeModeResultText.text = "Challenge Completed";
 		GoogleAnalyticsV4.instance.LogEvent("ChallengeModeResult:Challenge Completed");
 		gamePlayController.challengeModeResultText.color = Color.green;
-		// The bet maps to the reward: 500 pays 2000, 1500 pays 3000, and 2000 pays 4000.
-		if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_500)
+		// The bet maps to the reward: 1000 pays 2000, 1500 pays 3000, and 2000 pays 4000.
+		if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_1000)
 		{
 			gamePlayController.challengeModeRewardText.text = "Reward - 2000";
 			GeneralManager.instance.SetTotalCoins(GeneralManager.instance.GetTotalCoins() + 2000);
@@ -838,7 +838,7 @@ public class TaxiAsOpponent : MonoBehaviour
 				{
 					StartCoroutine(BlinkOpponentCar());
 				}
-				else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_NORMAL || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
+				else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
 				{
 					StartCoroutine(EndChallengeMode());
 				}

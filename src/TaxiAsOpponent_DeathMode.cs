@@ -138,7 +138,7 @@ public class TaxiAsOpponent_DeathMode : MonoBehaviour
 		    MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE) {
 			health = 100f;
 			originalHealth = health;
-		} else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE
+		} else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE
 		           || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE) {
 
 
@@ -864,7 +864,7 @@ public class TaxiAsOpponent_DeathMode : MonoBehaviour
 				}
 
 				StartCoroutine (BlinkOpponentCar ());
-			} else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE
+			} else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE
 			           || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE) {
 
 			}

@@ -81,7 +81,7 @@ public class TaxiAsPlayer : MonoBehaviour
 		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE) {
 			health = 100f;
 			originalHealth = 100f;
-		} else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE) {
+		} else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE) {
 			// The bet is deducted on enable, and a higher bet buys more health. Any other bet
 			// value leaves health unchanged.
 			if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_1000) {
@@ -167,7 +167,7 @@ public class TaxiAsPlayer : MonoBehaviour
 		// ShowChallengeResult sets isGameEnded at once, so the early return above stops it from
 		// being started again on later frames.
 		if (health <= 0f) {
-			if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE) {
+			if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE) {
 				StartCoroutine (ShowChallengeResult ());
 			}
 			else {
@@ -347,7 +347,7 @@ public class TaxiAsPlayer : MonoBehaviour
 
 		// Outside the dash and challenge modes, a car already marked as just collided is ignored.
 		// Every collider is assumed to carry trafficCar.
-		if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE && incomingCollision.gameObject.GetComponent<trafficCar> ().isJustCollided) {
+		if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && incomingCollision.gameObject.GetComponent<trafficCar> ().isJustCollided) {
 			return;
 		}
 		string incomingObjTag = incomingCollision.collider.tag;
@@ -357,7 +357,7 @@ public class TaxiAsPlayer : MonoBehaviour
 			incomingCollision.gameObject.GetComponent<trafficCar> ().JustCollided ();
 		}
 
-		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE)
+		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE)
 		{
 
 			// Hits during the blink window cost nothing.

@@ -293,7 +293,7 @@ public class UIControl : MonoBehaviour
 		GeneralManager.instance.PostScoreToGPGS();
 		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.DOUBLE_ATTACK_DEATH_MODE)
 		{
-			if (MainMenuNew.currentHuntMode == MainMenuNew.HUNT_MODE.POLICE_AS_PLAYER)
+			if (MainMenuNew.currentHuntMode == MainMenuNew.HuntModeType.POLICE_AS_PLAYER)
 			{
 				// The best score is kept per hunt role and only in the endless and double-attack
 				// sub-modes. It is replaced only by a strictly higher value.
