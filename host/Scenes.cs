@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static readonly string[] Names = { "Splash", "MainMenu", "Ingame" };
 
@@ -28,6 +28,7 @@ public static class Scenes
         {
             case "Splash": Splash(); break;
             case "MainMenu": MainMenu(); break;
+            case "Ingame": Ingame(); break;
         }
     }
 
@@ -39,12 +40,6 @@ public static class Scenes
             typeof(MultiplayerManager), typeof(FirebaseInviteManager) })
             Node(type.Name, managers.transform).AddComponent(type);
         Node("SplashCanvas", null).AddComponent<SpalshScreen>();
-    }
-
-    static void MainMenu()
-    {
-        var menu = Node("MainMenu", Node("Canvas", null).transform).AddComponent<MainMenuNew>();
-        Link(menu, "myGameToPromote", Node("myGameToPromote", menu.transform)).AddComponent<UnityEngine.UI.Image>();
     }
 
     public static GameObject Node(string name, Transform parent, bool active = true)
