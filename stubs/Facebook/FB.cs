@@ -7,16 +7,13 @@ namespace Facebook.Unity
     public delegate void InitDelegate();
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
-    public interface IResult { bool Cancelled { get; } string Error { get; } string RawResult { get; } }
-    public interface IShareResult : IResult { string PostId { get; } }
+    public interface IResult { bool Cancelled { get; } }
+    public interface IShareResult : IResult { }
     public interface IAppInviteResult : IResult { }
 
     class CancelledResult : IShareResult, IAppInviteResult
     {
         public bool Cancelled => true;
-        public string Error => null;
-        public string RawResult => "{\"cancelled\":true}";
-        public string PostId => null;
     }
 
     public static class FB

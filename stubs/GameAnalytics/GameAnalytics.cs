@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace GameAnalyticsSDK
 {
-    public enum GAResourceFlowType { Undefined = 0, Source = 1, Sink = 2 }
+    public enum GAResourceFlowType { Source = 1, Sink = 2 }
 
     public static class GameAnalytics
     {

@@ -37,7 +37,7 @@ namespace GoogleMobileAds.Api
         public double Amount { get; set; }
     }
 
-    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
+    public enum AdPosition { Top, Bottom }
 
     public class AdSize
     {

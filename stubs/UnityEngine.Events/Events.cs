@@ -1,16 +1,5 @@
-// Stand-in for UnityEngine.Events: a plain listener list.
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine.Events: the scripts only import the namespace, so it holds the plain callback type.
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-
-    public class UnityEvent
-    {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-    }
 }

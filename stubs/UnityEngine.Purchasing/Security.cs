@@ -15,7 +15,7 @@ namespace UnityEngine.Purchasing.Security
         string transactionID { get; }
     }
 
-    public enum GooglePurchaseState { Purchased, Cancelled, Refunded }
+    public enum GooglePurchaseState { Purchased }
 
     public class GooglePlayReceipt : IPurchaseReceipt
     {

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         // Every clip given to PlayOneShot, in order, so that a run can tell which sounds were asked for.
         public List<AudioClip> oneShots = new List<AudioClip>();
-        public AudioClip clip { get; set; }
         public bool mute { get; set; }
         public float volume { get; set; } = 1f;
         public bool isPlaying { get; private set; }

@@ -263,7 +263,7 @@ namespace UnityEngine
                 foreach (Component c in made) Added(c);
                 return map[original];
             }
-            Object asset = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+            Object asset = original.Copy();
             asset.name = original.name + "(Clone)";
             return asset;
         }

@@ -9,12 +9,13 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        readonly int id = ++nextId;
+        int id = ++nextId;
         internal bool destroyed;
         public virtual string name { get; set; } = "";
         public HideFlags hideFlags { get; set; }
 
         public int GetInstanceID() { return id; }
+        internal Object Copy() { var o = (Object)MemberwiseClone(); o.id = ++nextId; return o; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
         public override int GetHashCode() { return id; }
@@ -202,7 +203,7 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
         public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
 
-        internal Component CloneRaw() { return (Component)MemberwiseClone(); }
+        internal Component CloneRaw() { return (Component)Copy(); }
     }
 
     public class Behaviour : Component

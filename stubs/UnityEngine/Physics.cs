@@ -9,9 +9,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112, FreezeAll = 126
     }
 
     public class Rigidbody : Component
@@ -19,7 +17,6 @@ namespace UnityEngine
         public Rigidbody() { Physics.EnsureRegistered(); }
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public bool detectCollisions { get; set; } = true;
         public RigidbodyConstraints constraints { get; set; }
@@ -52,7 +49,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public Collider() { Physics.EnsureRegistered(); }
-        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
@@ -92,25 +88,13 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public struct LayerMask
     {
         // The project's layers, one list: Unity's built-ins, then the game's own from 8 on.
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "Player", "Opponent", "AmmoCollidable" };
-        public int value { get; set; }
-        public static implicit operator int(LayerMask mask) { return mask.value; }
-        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
         public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] ?? "" : ""; }
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-            return mask;
-        }
     }
 
     public static class Physics
@@ -132,14 +116,11 @@ namespace UnityEngine
             Engine.PhysicsStep += Step;
         }
 
-        static bool Live(Collider c) { return c != null && c.enabled && c.gameObject.activeInHierarchy; }
-
         static void Step()
         {
             float dt = Time.fixedDeltaTime;
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
             {
-                if (body.isKinematic) continue;
                 Vector3 v = body.velocity;
                 RigidbodyConstraints k = body.constraints;
                 if ((k & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
@@ -148,7 +129,7 @@ namespace UnityEngine
                 if (v != Vector3.zero) body.transform.position += v * dt;
             }
 
-            var colliders = Object.FindObjectsOfType<Collider>().Where(c => c.enabled)
+            var colliders = Object.FindObjectsOfType<Collider>()
                 .Select(c => (c, body: c.attachedRigidbody, box: c.bounds))
                 .Where(e => e.body == null || e.body.detectCollisions).ToList();
             var now = new HashSet<(Collider, Collider)>(new PairComparer());
@@ -157,7 +138,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     var a = colliders[i]; var b = colliders[j];
-                    if (a.body == null && b.body == null || ReferenceEquals(a.body, b.body)) continue;
+                    if (ReferenceEquals(a.body, b.body)) continue; // no body, or one body: no contact, as in Unity
                     if (!a.box.Intersects(b.box)) continue;
                     now.Add((a.c, b.c));
                     if (!touching.Contains((a.c, b.c)))
@@ -213,14 +194,14 @@ namespace UnityEngine
             float best = float.PositiveInfinity;
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
-                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 Bounds box = c.bounds;
                 float t0 = 0f, t1 = maxDistance;
                 if (!Slab(origin.x, d.x, box.min.x, box.max.x, ref t0, ref t1) || !Slab(origin.y, d.y, box.min.y, box.max.y, ref t0, ref t1)
                     || !Slab(origin.z, d.z, box.min.z, box.max.z, ref t0, ref t1)) continue;
                 if (t0 <= 0f || t0 >= best) continue;
                 best = t0;
-                hitInfo = new RaycastHit { collider = c, point = origin + d * t0, distance = t0 };
+                hitInfo = new RaycastHit { collider = c, point = origin + d * t0 };
             }
             return hitInfo.collider != null;
         }

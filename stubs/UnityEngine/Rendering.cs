@@ -60,8 +60,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> properties = new Dictionary<string, object>();
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
-        public Shader shader { get; set; }
+        public Material(Shader shader) { }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public void SetFloat(string name, float value) { properties[name] = value; }
@@ -70,8 +69,8 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; set; }
+        public int height { get; set; }
     }
 
     public class Texture2D : Texture
@@ -98,7 +97,6 @@ namespace UnityEngine
     {
         // Each renderer gets its own materials on first use, as Unity instantiates them; copies made by Instantiate do too.
         static readonly ConditionalWeakTable<Renderer, Material[]> owned = new ConditionalWeakTable<Renderer, Material[]>();
-        public bool enabled { get; set; } = true;
         public Material[] materials
         {
             get { return owned.GetValue(this, r => new[] { new Material { name = r.name + " (Instance)" } }); }
@@ -113,7 +111,6 @@ namespace UnityEngine
 
     public class TextMesh : Component
     {
-        public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
     }
 
