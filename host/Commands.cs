@@ -42,7 +42,7 @@ public static class Commands
                 string handler = w[0] == "down" ? "OnPointerDown" : "OnPointerUp";
                 MethodInfo m = button.GetType().GetMethod(handler);
                 if (m == null) return w[1] + " has no " + handler;
-                m.Invoke(button, new object[] { new PointerEventData(null) });
+                m.Invoke(button, m.GetParameters().Length == 0 ? null : new object[] { new PointerEventData(null) });
                 return w[0] + " " + w[1];
             case "key":
                 if (w[1] != "escape") return "no such key " + w[1];

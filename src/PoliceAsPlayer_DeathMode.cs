@@ -68,6 +68,7 @@ public class PoliceAsPlayer_DeathMode : MonoBehaviour
     public GameObject carLowerBody;
     private float elapsedTime;
     private bool isHealthBarBlinking;
+    private bool isEndGameShowing;
     public bool isCarBlinking;
     private GameObject collidedTrafficCar;
     private float time;
@@ -219,8 +220,9 @@ public class PoliceAsPlayer_DeathMode : MonoBehaviour
             {
                 base.StartCoroutine(this.ShowChallengeResult());
             }
-            else
+            else if (!this.isEndGameShowing)
             {
+                this.isEndGameShowing = true;
                 base.StartCoroutine(this.ShowEndGame());
             }
         }
@@ -233,6 +235,7 @@ public class PoliceAsPlayer_DeathMode : MonoBehaviour
         UIControl.isBrakesOn = true;
         yield return new WaitForSeconds(1.5f);
         this.EndGame(false);
+        this.isEndGameShowing = false;
         yield break;
     }
     /// <summary>

@@ -59,6 +59,7 @@ public class PoliceAsPlayer_DeathMode_DoubleAttack : MonoBehaviour
 	public Renderer progressBar;
 	private float elapsedTime;
 	private bool isHealthBarBlinking;
+	private bool isEndGameShowing;
 	public bool isCarBlinking;
 	private GameObject collidedTrafficCar;
 
@@ -210,8 +211,9 @@ public class PoliceAsPlayer_DeathMode_DoubleAttack : MonoBehaviour
 			{
 				StartCoroutine(ShowChallengeResult());
 			}
-			else
+			else if (!isEndGameShowing)
 			{
+				isEndGameShowing = true;
 				StartCoroutine(ShowEndGame());
 			}
 		}
@@ -223,6 +225,7 @@ public class PoliceAsPlayer_DeathMode_DoubleAttack : MonoBehaviour
 		UIControl.isBrakesOn = true;
 		yield return new WaitForSeconds(1.5f);
 		EndGame(false);
+		isEndGameShowing = false;
 	}
 	IEnumerator ShowChallengeResult()
 	{
