@@ -54,7 +54,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToList()) DestroyNow(g);
             objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); timers.Clear(); nextFrame.Clear();
-            Exceptions.Clear(); PhysicsStep = null; fixedAccumulator = 0f;
+            Exceptions.Clear(); PhysicsStep = null; fixedAccumulator = 0f; Application.QuitRequested = false;
             Time.Reset();
             SceneManagement.SceneManager.Reset();
         }

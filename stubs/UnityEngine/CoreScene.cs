@@ -64,7 +64,7 @@ namespace UnityEngine
 {
     public static class Application
     {
-        public static bool QuitRequested { get; private set; }
+        public static bool QuitRequested { get; internal set; }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static NetworkReachability internetReachability
         {
