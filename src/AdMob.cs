@@ -485,6 +485,7 @@ public class AdMob : MonoBehaviour
 		{
 			AwardGameOverCoinBooster(null,null);
 		}
+		else if (currentRewardType == REWARD_TYPE.UNLOCK_LOOTBOX) LootBoxManager.instance.UnlockLootBoxAfterVideoWatched ();
 		// Rewarded count is shared with video rewards; only counts 1 to 10 send a numbered
 		// Firebase event.
 		PlayerPrefs.SetInt("RewardedAdCounter",PlayerPrefs.GetInt("RewardedAdCounter",0) + 1);
@@ -527,6 +528,7 @@ public class AdMob : MonoBehaviour
 				{
 					AwardGameOverCoinBooster(null,null);
 				}
+				else if (currentRewardType == REWARD_TYPE.UNLOCK_LOOTBOX) LootBoxManager.instance.UnlockLootBoxAfterVideoWatched ();
 				isThisInterstitalForReward = false;
 
 				PlayerPrefs.SetInt ("InterstitialAdCounter_ToRefillRewardedAds", PlayerPrefs.GetInt ("InterstitialAdCounter_ToRefillRewardedAds", 0) + 1);
@@ -721,6 +723,7 @@ public class AdMob : MonoBehaviour
 		{
 			AwardGameOverCoinBooster(null,null);
 		}
+		else if (currentRewardType == REWARD_TYPE.UNLOCK_LOOTBOX) LootBoxManager.instance.UnlockLootBoxAfterVideoWatched ();
 		PlayerPrefs.SetInt("RewardedAdCounter",PlayerPrefs.GetInt("RewardedAdCounter",0) + 1);
 		LogRewardedAdCountOnFirebase();
 

@@ -119,7 +119,8 @@ public class DailyBonusManager : MonoBehaviour
         {
             // it should not happen
         }
-        else if (timeDiff.Days == PlayerPrefs.GetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0))
+        // Once the limit is over (past day 7), the day after the last claim starts the streak again.
+        else if (timeDiff.Days == PlayerPrefs.GetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0) && (PlayerPrefs.GetInt("IS_DAILY_BONUS_LIMIT_OVER", 0) == 0 || timeDiff.Days < PlayerPrefs.GetInt("DAY_NUM", 1)))
         {
             // Elapsed days equal the claims so far, so the streak continues. For example, with the
             // last claim on day 2 and 2 days elapsed, today is day 3.
@@ -129,14 +130,16 @@ public class DailyBonusManager : MonoBehaviour
             PlayerPrefs.SetInt("DAY_NUM", timeDiff.Days + 1);
         }
 
-        else if (timeDiff.Days > PlayerPrefs.GetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0))
+        else if (timeDiff.Days >= PlayerPrefs.GetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0))
         {
             // More days elapsed than claims means a day was missed. For example, with the last
             // claim on day 1 and 2 days elapsed, now becomes the new start and the streak restarts
             // at day 1.
             PlayerPrefs.SetString("LaunchDateAndTime", currentDateAndTime.ToString());
+            lauchDateAndTime = currentDateAndTime;
             PlayerPrefs.SetInt("DAY_NUM", 1);
             PlayerPrefs.SetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0);
+            PlayerPrefs.SetInt("IS_DAILY_BONUS_LIMIT_OVER", 0);
             getItButtonA.SetActive(true);
             doneText.SetActive(false);
         }

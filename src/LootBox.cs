@@ -136,7 +136,7 @@ public class LootBox : MonoBehaviour
             LootBoxManager.instance.lootBoxAboutToUnlock = lootBoxId;
             // Either ad path stores the slot first; if neither ad is ready, the press does
             // nothing.
-            AdMob.instance.ShowInterstitial_ToRefillRewardedAds(AdMob.REWARD_TYPE.GAME_OVER_COIN_BOOST);
+            AdMob.instance.ShowInterstitial_ToRefillRewardedAds(AdMob.REWARD_TYPE.UNLOCK_LOOTBOX);
         }
         else
         {

@@ -69,6 +69,15 @@ public class MissionManager : MonoBehaviour {
 		enableTimer = false;
 	}
 
+	// While the mission timer runs, the active missions are checked every frame.
+	void Update()
+	{
+		if(enableTimer)
+		{
+			StartCoroutine(CheckMissionStatus());
+		}
+	}
+
 	/// <summary>
 	/// The level goes up only once every active mission is completed; the missions of the next
 	/// level then overwrite the active slots in order.

@@ -133,7 +133,7 @@ public class SettingsManager : MonoBehaviour
 
     public void SteeringButtonPressed()
     {
-        if (PlayerPrefs.GetInt("STEERING_MODE", 1) == 1)
+        if (PlayerPrefs.GetInt("STEERING_MODE", 0) == 1)
         {
             steeringButtonText.text = "TILT";
             PlayerPrefs.SetInt("STEERING_MODE", 0);
