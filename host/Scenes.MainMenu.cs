@@ -37,7 +37,7 @@ public static partial class Scenes
         Link(rate, "mainMenuPanel", mainPanel.gameObject);
         Node("RateUsBox", rate.transform).AddComponent<RateUsBox>();
 
-        // The screens that buttons open without a script of the menu: suggestions, loot boxes, career, and the cross-promotion ad.
+        // The screens that buttons open directly, with no MainMenuNew method: suggestions, loot boxes, career, and the cross-promotion ad.
         var suggestions = MenuPanel<SuggestionsPanel>(menu, "SuggestionsPanel", false, "bg");
         suggestions.gameObject.AddComponent<Image>();
         Link(suggestions, "mainMenuPanel", mainPanel.gameObject);
