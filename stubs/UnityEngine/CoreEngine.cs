@@ -56,6 +56,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); timers.Clear(); nextFrame.Clear();
             Exceptions.Clear(); PhysicsStep = null; fixedAccumulator = 0f;
             Time.Reset();
+            Input.Reset();
             SceneManagement.SceneManager.Reset();
         }
 

@@ -19,6 +19,7 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) => downFrame.TryGetValue(key, out int f) && f == Time.frameCount;
+        internal static void Reset() { held.Clear(); downFrame.Clear(); acceleration = Vector3.zero; }
     }
 
     public static class Screen
