@@ -724,10 +724,10 @@ public class PoliceAsOpponent : MonoBehaviour
         iTween.RotateTo(base.gameObject, new Vector3(0f, 0f, 0f), 0.6f);
         base.transform.localPosition = new Vector3(0f, base.transform.localPosition.y, TaxiAsPlayer.thisPosition.z - 1000f);
         this.elapsedTime = 0f;
-        yield return null;
-        // Health is restored only after one frame has passed, once the car has already been moved
-        // 1000 units behind the taxi.
+        // Health is restored in the frame of the move, so Update does not see it still at zero
+        // on the next frame and count the elimination twice.
         PoliceAsOpponent.health = this.originalHealth;
+        yield return null;
         yield return new WaitForSeconds(2f);
         this.gamePlayController.policeNeutralizedPanel.GetComponent<PoliceEliminatedPanel>().RemoveAnim();
         GoogleAnalyticsV4.instance.LogEvent("PoliceEliminated:" + this.gamePlayController.numOfPoliceEliminated.ToString());
