@@ -339,6 +339,9 @@ public class UIControl : MonoBehaviour
 			// The short wait lets the interstitial start before the pause panel is enabled.
 			yield return new WaitForSeconds(0.1f);
 		}
+		// The panel opens a frame later, so Update does not take the back key that paused the game
+		// as a press on the open pause menu and resume at once.
+		yield return null;
 		// The mission timer is stopped before the menu is shown. Resume and revive turn it back on
 		// through enableTimer.
 		MissionManager.instance.enableTimer = false;
