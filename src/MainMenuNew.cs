@@ -626,6 +626,7 @@ public class MainMenuNew : MonoBehaviour
         SoundController.Static.PlayClickSound();
 
         currentSubGameMode = SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE;
+        currentMainGameMode = MainGameMode.DASH_MODE;
         currentWayMode = WAY.ONE_WAY;
 
         //remove dash mode subselction panel from screen
