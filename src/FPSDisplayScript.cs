@@ -8,21 +8,20 @@ public class FPSDisplayScript : MonoBehaviour {
 	public GUIStyle textStyle;
 	// Use this for initialization
 	void Start () {
-		timeA = Time.timeSinceLevelLoad;
+		timeA = Time.time;
 		DontDestroyOnLoad(this);
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if (Time.timeSinceLevelLoad - timeA <= 1)
+		if (Time.time - timeA <= 1)
 		{
 			fps++;
 		}
 		else
 		{
-			// The +1 counts the frame that crossed the one-second mark, which skips the increment.
-			lastFPS = fps + 1;
-			timeA = Time.timeSinceLevelLoad;
+			lastFPS = fps;
+			timeA = Time.time;
 			fps = 0;
 			
 		}

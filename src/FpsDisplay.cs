@@ -13,14 +13,13 @@ public class FPSDisplay : MonoBehaviour
 
     void Update()
     {
-        // Counts the frames in just over one second. The overshoot is dropped at reset, so 60
-        // frames in 1.01 s shows 60.
+        // Counts the frames in each second; the overshoot carries into the next second.
         elapsedTime += Time.deltaTime;
         ++count;
         if (elapsedTime > 1f)
         {
             fpsText.text = count.ToString ();
-            elapsedTime = 0;
+            elapsedTime -= 1f;
             count = 0;
         }
     }

@@ -108,6 +108,8 @@ public class GoogleAnalyticsV4 : MonoBehaviour {
 
 
     public void LogScreen(string screenName) {
-
+        if (isFirebaseAnalyticsEnabled) {
+            FirebaseAnalytics.SetCurrentScreen(screenName, null);
+        }
     }
 }
