@@ -35,7 +35,7 @@ public static class Commands
                 GameObject target = Engine.AllObjects().FirstOrDefault(g => g.name == w[1]);
                 if (target == null) return "no object named " + w[1];
                 target.SetActive(w[0] == "open");
-                return w[0] + "ed " + w[1];
+                return (w[0] == "open" ? "opened " : "closed ") + w[1];
             case "down": case "up":
                 MonoBehaviour button = Live(w[1]);
                 if (button == null) return "no active " + w[1];

@@ -65,7 +65,7 @@ public class GeneralManager : MonoBehaviour
     /// The promoted game's icon (MyGameSmallAd_Icon_Link) and the more-games pictures; each stays
     /// null until its download has arrived.
     /// </summary>
-    [HideInInspector, NonSerialized]
+    [HideInInspector]
     public Texture2D textureForIcon, MoreGamesImage1, MoreGamesImage2, MoreGamesImage3, MoreGamesImage4, MoreGamesImage5;
 
     static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };

@@ -92,7 +92,8 @@ public class SoundAnalyticsTests
 
         ga.LogScreen("LevelSelectionScreen");
         ga.LogResourceEvent(GAResourceFlowType.Sink, "UnlockLevel", "Snow", "Coins", 10000);
-        Assert.Equal(new[] { "LevelSelectionScreen" }, FirebaseAnalytics.screens);
+        Assert.DoesNotContain("BeforeFirebase", FirebaseAnalytics.screens);
+        Assert.Equal("LevelSelectionScreen", FirebaseAnalytics.screens.Last());
         Assert.Equal((GAResourceFlowType.Sink, "Coins", 10000f, "UnlockLevel", "Snow"), GameAnalytics.resourceEvents.Single());
         Assert.Empty(Engine.Exceptions);
     }

@@ -333,7 +333,7 @@ namespace UnityEngine
                     if (ft == typeof(string)) f.SetValue(m, "");
                     else if (ft.IsArray) f.SetValue(m, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(m, Activator.CreateInstance(ft));
-                    else if (typeof(Object).IsAssignableFrom(ft)) f.SetValue(m, Placeholder(ft, f.Name, m.transform));
+                    else if (typeof(Object).IsAssignableFrom(ft) && !f.IsDefined(typeof(HideInInspector), true)) f.SetValue(m, Placeholder(ft, f.Name, m.transform));
                     else if (ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null)
                         f.SetValue(m, Activator.CreateInstance(ft));
                 }
