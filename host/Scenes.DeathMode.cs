@@ -13,8 +13,8 @@ public static partial class Scenes
 
     static void DeathMode(GamePlayController gpc, Transform hud)
     {
-        Link(gpc, "policeAsPlayer_DeathMode", DeathModePolice<PoliceAsPlayer_DeathMode>(gpc, "isThisPoliceAsPlayer_DeathMode"));
-        Link(gpc, "policeAsPlayer_DeathMode_DoubleAttack", DeathModePolice<PoliceAsPlayer_DeathMode_DoubleAttack>(gpc, "isThisPoliceAsPlayer_DeathMode_DoubleAttack"));
+        Link(gpc, "policeAsPlayer_DeathMode", DeathModePolice<PoliceAsPlayer_DeathMode>("isThisPoliceAsPlayer_DeathMode"));
+        Link(gpc, "policeAsPlayer_DeathMode_DoubleAttack", DeathModePolice<PoliceAsPlayer_DeathMode_DoubleAttack>("isThisPoliceAsPlayer_DeathMode_DoubleAttack"));
         Link(gpc, "taxiAsOpponent_DeathMode", DeathModeTaxi<TaxiAsOpponent_DeathMode>());
         Link(gpc, "taxiAsOpponent_DeathMode_DoubleAttack", DeathModeTaxi<TaxiAsOpponent_DeathMode_DoubleAttack>());
 
@@ -27,8 +27,8 @@ public static partial class Scenes
             Link(button.AddComponent(typeof(GamePlayController).Assembly.GetType("Fire" + weapon + "Button")), "gameplayController", gpc);
         }
         Link(gpc, "weaponsButton", Node("WeaponsButton", hud));
-        Link(gpc.tutorialManager, "bazookaButtonTutorial", Node("TutorialHint", gpc.weaponButton_Bazooka.transform, false));
-        Link(gpc.tutorialManager, "machineGunButtonTutorial", Node("TutorialHint", gpc.weaponButton_MachineGun.transform, false));
+        Link(gpc.tutorialManager, "bazookaButtonTutorial", Hint(gpc.weaponButton_Bazooka.transform));
+        Link(gpc.tutorialManager, "machineGunButtonTutorial", Hint(gpc.weaponButton_MachineGun.transform));
         Link(gpc.tutorialManager, "tutorialStep3Arsenal_MessageBox", Node("ArsenalTutorialPopup", hud, false));
 
         // The weapons panel: its own canvas and camera, the two equipped weapons' bars, the upgrade box and its notices, the carousel of cards.
@@ -37,8 +37,10 @@ public static partial class Scenes
         Link(panel, "gamePlayController", gpc);
         Link(panel, "weaponsCanvas", canvas);
         Link(panel, "mainCam", gpc.main3DCamera);
-        Link(panel, "ingameCanvas", hud.GetComponentInParent<Canvas>());
+        Link(panel, "ingameCanvas", hud.root.gameObject.AddComponent<Canvas>());
         Link(panel, "camOfWeaponsCanvas", Node("WeaponsCamera", canvas.transform)).AddComponent<Camera>();
+        Link(panel, "tutorialPlusButton", Hint(panel.transform));
+        Link(panel, "cancelButtonFCAnim", Hint(panel.transform));
         GameObject box = Link(panel, "upgradeBox", Node("UpgradeBoxPopup", panel.transform, false));
         Link(panel, "upgradeCostText", Node("UpgradeCost", box.transform).AddComponent<Text>());
         Link(panel, "noEnoughCoinsText", Node("NotEnoughCoinsPopup", box.transform, false));
@@ -53,8 +55,16 @@ public static partial class Scenes
             Node("WeaponElement_" + Weapons[i], carousel.transform).AddComponent<WeaponElement>().weaponId = (WeaponManager.WEAPON_TYPE)i;
     }
 
+    // A finger that taps on a button to show the player where to press.
+    static GameObject Hint(Transform button)
+    {
+        GameObject hint = Node("FingerClickHint", button, false);
+        hint.AddComponent<FingerClickAnim>();
+        return hint;
+    }
+
     // The police car of the death modes: its body halves, and on the upper one each weapon's model with its muzzle.
-    static GameObject DeathModePolice<T>(GamePlayController gpc, string generalFlag) where T : MonoBehaviour
+    static GameObject DeathModePolice<T>(string generalFlag) where T : MonoBehaviour
     {
         GameObject car = Engine.Prefab("PoliceAsPlayer_" + typeof(T).Name);
         car.layer = LayerMask.NameToLayer("Player");
@@ -65,7 +75,6 @@ public static partial class Scenes
         Link(police, "carSpeed", 8f);
         Link(police, "turnSpeed", 20f);
         Link(police, "isThisPoliceCar", true);
-        Link(police, "gamePlayController", gpc); // as PlayerCarGeneral sets it later; the car's OnEnable reads it first
         PoliceAsPlayer_DeathMode_Common common = car.AddComponent<PoliceAsPlayer_DeathMode_Common>();
         GameObject upper = Link(common, "carUpperBody", Link(police, "carUpperBody", Node("CarUpperBody", car.transform)));
         Link(common, "carLowerBody", Link(police, "carLowerBody", Node("CarLowerBody", car.transform)));
