@@ -18,15 +18,16 @@ public static partial class Scenes
         Link(gpc, "taxiAsOpponent_DeathMode", DeathModeTaxi<TaxiAsOpponent_DeathMode>());
         Link(gpc, "taxiAsOpponent_DeathMode_DoubleAttack", DeathModeTaxi<TaxiAsOpponent_DeathMode_DoubleAttack>());
 
-        // The HUD: the two weapon slots, a fire button for each weapon, the weapons button; the tutorial's hints on the first two.
-        Link(gpc, "weapon1Button", Node("Weapon1Slot", hud).transform as RectTransform).localPosition = new Vector3(-400f, -200f, 0f);
-        Link(gpc, "weapon2Button", Node("Weapon2Slot", hud).transform as RectTransform).localPosition = new Vector3(400f, -200f, 0f);
+        // The in-game menu: the two weapon slots, a fire button for each weapon, the weapons button; the tutorial's hints on the first two.
+        Transform menu = gpc.ingameMenu.transform;
+        Link(gpc, "weapon1Button", Node("Weapon1Slot", menu).transform as RectTransform).localPosition = new Vector3(-400f, -200f, 0f);
+        Link(gpc, "weapon2Button", Node("Weapon2Slot", menu).transform as RectTransform).localPosition = new Vector3(400f, -200f, 0f);
         foreach (string weapon in Weapons)
         {
-            GameObject button = Link(gpc, "weaponButton_" + weapon, Node("Fire" + weapon + "Button", hud));
+            GameObject button = Link(gpc, "weaponButton_" + weapon, Node("Fire" + weapon + "Button", menu));
             Link(button.AddComponent(typeof(GamePlayController).Assembly.GetType("Fire" + weapon + "Button")), "gameplayController", gpc);
         }
-        Link(gpc, "weaponsButton", Node("WeaponsButton", hud));
+        Link(menu.GetComponent<IngamePanel>(), "weaponsButton", Link(gpc, "weaponsButton", Node("WeaponsButton", menu)));
         Link(gpc.tutorialManager, "bazookaButtonTutorial", Hint(gpc.weaponButton_Bazooka.transform));
         Link(gpc.tutorialManager, "machineGunButtonTutorial", Hint(gpc.weaponButton_MachineGun.transform));
         Link(gpc.tutorialManager, "tutorialStep3Arsenal_MessageBox", Node("ArsenalTutorialPopup", hud, false));
