@@ -40,6 +40,7 @@ public class GamePlayController : MonoBehaviour
     Transform activeTaxiTransform;
 
     public GameObject taxiAsMultiplayerOpponent, policeAsMultiplayerOpponent;
+    public GameObject policeAsPlayerInMultiplayer, taxiAsPlayerInMultiplayer;
     public GameObject policeAsOpponent;
 
 
@@ -667,8 +668,8 @@ public class GamePlayController : MonoBehaviour
     }
 
     /// <summary>
-    /// Spawns the player and opponent for dash and death modes and points the helicopter at the
-    /// opponent. The lines after this branch assume playerObj is already set.
+    /// Spawns the player and opponent for multiplayer, dash and death modes and points the
+    /// helicopter at the opponent. The lines after this branch assume playerObj is already set.
     /// </summary>
     void Start()
     {
@@ -681,7 +682,18 @@ public class GamePlayController : MonoBehaviour
 
         if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.MULTIPLAYER)
         {
-
+            // This player's car by role; the opponent's car is placed by what the other player sends.
+            if (MultiplayerManager.instance.currentMultiplayerRole == MultiplayerManager.MultiplayerModeType.POLICE_AS_PLAYER)
+            {
+                playerObj = Instantiate(policeAsPlayerInMultiplayer);
+                policeAsPlayerScript = playerObj.GetComponent<PoliceAsPlayer>();
+                Instantiate(taxiAsMultiplayerOpponent);
+            }
+            else
+            {
+                playerObj = Instantiate(taxiAsPlayerInMultiplayer);
+                Instantiate(policeAsMultiplayerOpponent);
+            }
         }
         else if (MainMenuNew.currentMainGameMode == MainMenuNew.MainGameMode.ESCAPE_MODE)
         {

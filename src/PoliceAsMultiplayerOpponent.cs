@@ -85,7 +85,6 @@ public class PoliceAsMultiplayerOpponent : MonoBehaviour
         healthPercentage.text = health.ToString();
         gamePlayController.healthBarPolicePanel.SetActive(true);
 
-        GamePlayController.distanceTravelled = transform.position.z;
         Debug.LogError("GamePlayController.distanceTravelled:" + name + ":" + GamePlayController.distanceTravelled);
     }
 

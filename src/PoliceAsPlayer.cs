@@ -143,15 +143,15 @@ public class PoliceAsPlayer : MonoBehaviour
 		{
 			StartCoroutine(FlashLights());
 		}
-		// Starting health depends on the mode. In challenge modes the bet is charged here, on
-		// every enable: 1000 coins for 200 health, 1500 for 350, 2000 for 500. Other modes do not
-		// set health here.
+		// Starting health depends on the mode. In challenge modes and multiplayer the bet is charged
+		// here, on every enable: 1000 coins for 200 health, 1500 for 350, 2000 for 500. Other modes
+		// do not set health here.
 		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE)
 		{
 			health = 100f;
 			originalHealth = 100f;
 		}
-		else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
+		else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.MULTIPLAYER)
 		{
 			if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_1000)
 			{
@@ -533,9 +533,9 @@ public class PoliceAsPlayer : MonoBehaviour
 	{
 		if (!UIControl.isCountdownGoingOn && !UIControl.isGamePaused && !GamePlayController.isGameEnded)
 		{
-			// Outside dash and 1v1, whatever the car hits must carry trafficCar. isJustCollided
-			// skips repeated contacts with the same car.
-			if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
+			// Outside dash, 1v1 and multiplayer, whatever the car hits must carry trafficCar.
+			// isJustCollided skips repeated contacts with the same car.
+			if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.MULTIPLAYER && incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
 			{
 				return;
 			}

@@ -108,7 +108,6 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
         healthImage.fillAmount = health / 100;
         healthPercentage.text = health.ToString();
         gamePlayController.healthBarTaxiPanel.SetActive(true);
-        GamePlayController.distanceTravelled = transform.position.z;
         Debug.LogError("GamePlayController.distanceTravelled:" + name + ":" + GamePlayController.distanceTravelled);
     }
 
@@ -277,6 +276,7 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
         transform.localRotation = Quaternion.Euler(0, 0, 0);
         iTween.RotateTo(gameObject, new Vector3(0, 0, 0), 0.6f);
         transform.localPosition = new Vector3(0, transform.localPosition.y, PoliceAsPlayer.thisPosition.z + 2500);
+        health = 100;
         yield return null;
 
         yield return new WaitForSeconds(2);

@@ -184,8 +184,9 @@ public class TaxiAsPlayerInMultiplayer : MonoBehaviour
 
 	IEnumerator BlinkOpponentCar ()
 	{
-		// The car is stopped, the elimination is counted for the session and in prefs, and the car
-		// is placed in lane x 0, 2500 units ahead of the police car.
+		// The car is stopped, the elimination is counted for the session and in prefs, the car is
+		// placed in lane x 0, 2500 units ahead of the police car, and its health is restored before
+		// the next frame's Update checks it.
 		rigidBody.velocity = Vector3.zero;
 
 		gamePlayController.numOfSuspectsEliminated = gamePlayController.numOfSuspectsEliminated + 1;
@@ -198,6 +199,7 @@ public class TaxiAsPlayerInMultiplayer : MonoBehaviour
 		iTween.RotateTo (this.gameObject, new Vector3 (0f, 0f, 0f), 0.6f);
 
 		transform.localPosition = new Vector3 (0f, transform.localPosition.y, PoliceAsPlayer.thisPosition.z + 2500);
+		health = 100;
 
 		yield return null;
 
