@@ -15,10 +15,8 @@ public static partial class Scenes
         cam.tag = "MainCamera";
         var camScript = cam.AddComponent<carCamera>();
         camScript.thisTransform = cam.transform;
-        var effects = Node("EffectsCamera", null);
-        effects.AddComponent<Camera>();
-        effects.AddComponent<EpicVictoryEffectsManager>();
         Node("Child", null);
+        // The road that LevelMovement moves back past the player, carrying the traffic (the level prefab itself is blank).
         var road = Node("Road", null);
         road.AddComponent<Rigidbody>().useGravity = false;
         road.AddComponent<LevelMovement>();
@@ -29,6 +27,7 @@ public static partial class Scenes
         var gpc = Add<GamePlayController>("GameController", null);
         var ui = Add<UIControl>("_UIContainer", canvas.transform);
         gpc.main3DCamera = cam.AddComponent<Camera>();
+        cam.AddComponent<EpicVictoryEffectsManager>();
         gpc.mainUICamera = ui.UICamera = Add<Camera>("UICamera", null);
         gpc.uiControl = ui;
         ui.gamePlayController = gpc;
@@ -36,7 +35,7 @@ public static partial class Scenes
         gpc.camScript = camScript;
         Transform u = ui.transform;
 
-        // The HUD: speed, score, kills, the chase badge, health and the hold buttons.
+        // The HUD: speed, score, kills, the chase badge, the opponent's gap and the hold buttons.
         var hud = Add<IngamePanel>("IngameMenu", u);
         Transform h = hud.transform;
         gpc.ingameMenu = ui.ingameMenu = hud.gameObject;
@@ -145,7 +144,7 @@ public static partial class Scenes
         var tutorial = Add<TutorialManager>("TutorialManager", u);
         gpc.tutorialManager = tutorial;
 
-        // The world: traffic on the moving road, the helicopter, the burning taxis.
+        // The world: the traffic pool on the road, the helicopter, the burning taxis.
         var traffic = new GameObject[6];
         for (int i = 0; i < traffic.Length; i++)
         {
@@ -172,22 +171,16 @@ public static partial class Scenes
         var pp = policePlayer.AddComponent<PoliceAsPlayer>();
         pp.turnSpeed = 20f;
         pp.carSpeed = 7.5f;
-        pp.gamePlayController = gpc;
         pp.limits = new[] { -28f, 28f };
         pp.isThisPoliceCar = true;
-        var general = policePlayer.AddComponent<PlayerCarGeneral>();
-        general.isThisPoliceAsPlayer = true;
-        general.gamePlayController = gpc;
+        policePlayer.AddComponent<PlayerCarGeneral>().isThisPoliceAsPlayer = true;
         gpc.policeAsPlayer = policePlayer;
         var taxiPlayer = Car("TaxiAsPlayer", "Player", Vector3.zero);
         var tp = taxiPlayer.AddComponent<TaxiAsPlayer>();
         tp.turnSpeed = 20f;
         tp.carSpeed = 6f;
         tp.limits = new[] { -28f, 28f };
-        tp.gamePlayController = gpc;
-        general = taxiPlayer.AddComponent<PlayerCarGeneral>();
-        general.isThisTaxiAsPlayer = true;
-        general.gamePlayController = gpc;
+        taxiPlayer.AddComponent<PlayerCarGeneral>().isThisTaxiAsPlayer = true;
         gpc.taxiAsPlayer = taxiPlayer;
         var taxiOpponent = Car("TaxiAsOpponent", "Untagged", new Vector3(0f, 0f, 150f));
         var to = taxiOpponent.AddComponent<TaxiAsOpponent>();
