@@ -59,6 +59,7 @@ public static partial class Scenes
         var effects = Node("EpicVictoryEffectsManager", managers.transform);
         effects.AddComponent<Camera>();
         effects.AddComponent<EpicVictoryEffectsManager>();
+        MultiplayerMenu(menu);
     }
 
     // A panel carrying its script, linked to the menu's field of that name where it has one; the named parts slide with TweensUI.
