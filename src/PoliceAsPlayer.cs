@@ -143,15 +143,16 @@ public class PoliceAsPlayer : MonoBehaviour
 		{
 			StartCoroutine(FlashLights());
 		}
-		// Starting health depends on the mode. In challenge modes and multiplayer the bet is charged
-		// here, on every enable: 1000 coins for 200 health, 1500 for 350, 2000 for 500. Other modes
-		// do not set health here.
-		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE)
+		// Starting health depends on the mode. In challenge modes the bet is charged here, on every
+		// enable: 1000 coins for 200 health, 1500 for 350, 2000 for 500. Multiplayer starts at 100,
+		// and a bet made on its bet screen is charged the same way. Other modes do not set health
+		// here.
+		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.MULTIPLAYER)
 		{
 			health = 100f;
 			originalHealth = 100f;
 		}
-		else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.MULTIPLAYER)
+		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.MULTIPLAYER)
 		{
 			if (GeneralManager.instance.currentBetAmount == GeneralManager.BET_AMOUNT.BET_AMOUNT_1000)
 			{
