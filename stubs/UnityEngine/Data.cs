@@ -29,7 +29,7 @@ namespace UnityEngine
                 if (values != null) return values;
                 values = new Dictionary<string, object>();
                 path = Engine.Setting("PREFS_FILE") ?? "playerprefs.txt";
-                if (!File.Exists(path)) return values;
+                if (!File.Exists(path) || new FileInfo(path).Length == 0) return values;
                 try
                 {
                     using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(path));
