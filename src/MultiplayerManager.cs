@@ -26,7 +26,7 @@ public class MultiplayerManager : MonoBehaviour, RealTimeMultiplayerListener
     [HideInInspector]
     public float opponentCarDistanceTravelled;
 
-    // Quick games pair only players who asked for the same variant: the police chase.
+    // The game variant a room is made for: the police chase.
     const uint VARIANT_POLICE_CHASE = 1;
 
     private bool isSignedIn;
