@@ -86,7 +86,7 @@ public static class Commands
         return System.Convert.ChangeType(word, type, CultureInfo.InvariantCulture);
     }
 
-    // Each active panel (an object carrying a game script, or named as a panel or popup), and each active text.
+    // Each active panel (an object carrying a game script, or named as a panel or popup; a car with where it is), and each active text.
     public static string Show()
     {
         var s = new StringBuilder("scene " + Application.loadedLevelName);
@@ -95,7 +95,8 @@ public static class Commands
             string scripts = string.Join(", ", g.GetComponents<MonoBehaviour>().Where(b => b.GetType().Assembly == typeof(Scenes).Assembly || b.GetType().Assembly == typeof(GeneralManager).Assembly).Select(b => b.GetType().Name));
             string n = g.name.ToLowerInvariant();
             if (scripts.Length > 0 || n.Contains("panel") || n.Contains("popup") || n.Contains("screen"))
-                s.Append("\n[").Append(Path(g.transform)).Append(']').Append(scripts.Length > 0 ? " " + scripts : "");
+                s.Append("\n[").Append(Path(g.transform)).Append(']').Append(scripts.Length > 0 ? " " + scripts : "")
+                    .Append(g.GetComponent<Rigidbody>() != null ? string.Format(CultureInfo.InvariantCulture, " at x {0:0.#} z {1:0.#}", g.transform.position.x, g.transform.position.z) : "");
             Text text = g.GetComponent<Text>();
             if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
                 s.Append("\n  ").Append(Path(g.transform)).Append(": \"").Append(text.text).Append('"');
