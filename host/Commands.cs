@@ -65,13 +65,14 @@ public static class Commands
         return UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().Name == type);
     }
 
-    // Type.Method [args]: a button press on the live instance.
+    // Type.Method [args]: a button press on the live instance; Object.Method [args]: on the active object of that name.
     static string Press(string[] w)
     {
         int dot = w[0].IndexOf('.');
         if (dot < 0) return "unknown command " + w[0];
         string type = w[0].Substring(0, dot), method = w[0].Substring(dot + 1);
-        MonoBehaviour target = Live(type);
+        MonoBehaviour target = Live(type) ?? Engine.AllObjects().Where(g => g.name == type && g.activeInHierarchy)
+            .SelectMany(g => g.GetComponents<MonoBehaviour>()).FirstOrDefault(b => b.GetType().GetMethods().Any(x => x.Name == method));
         if (target == null) return "no active " + type;
         MethodInfo m = target.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == w.Length - 1);
         if (m == null) return "no method " + type + "." + method + " taking " + (w.Length - 1) + " arguments";

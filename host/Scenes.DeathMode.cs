@@ -32,7 +32,7 @@ public static partial class Scenes
         Link(gpc.tutorialManager, "machineGunButtonTutorial", Hint(gpc.weaponButton_MachineGun.transform));
         Link(gpc.tutorialManager, "tutorialStep3Arsenal_MessageBox", Node("ArsenalTutorialPopup", hud, false));
 
-        // The weapons panel: its own canvas and camera, the two equipped weapons' bars, the upgrade box and its notices, the carousel of cards.
+        // The weapons panel: its own canvas and camera, the two equipped weapons' bars, the upgrade box, the notices, the carousel of cards with their unlock and equip buttons.
         GameObject canvas = Link(gpc, "weaponsPanel", Node("WeaponsCanvas", null, false));
         WeaponsPanel panel = Node("WeaponsPanel", canvas.transform).AddComponent<WeaponsPanel>();
         Link(panel, "gamePlayController", gpc);
@@ -44,16 +44,26 @@ public static partial class Scenes
         Link(panel, "cancelButtonFCAnim", Hint(panel.transform));
         GameObject box = Link(panel, "upgradeBox", Node("UpgradeBoxPopup", panel.transform, false));
         Link(panel, "upgradeCostText", Node("UpgradeCost", box.transform).AddComponent<Text>());
-        Link(panel, "noEnoughCoinsText", Node("NotEnoughCoinsPopup", box.transform, false));
+        Link(panel, "noEnoughCoinsText", Notice("NotEnoughCoinsPopup", panel.transform));
         Link(panel, "noVideoAvaiableMessageBox", Node("NoVideoAvailablePopup", panel.transform, false));
         foreach (string stat in new[] { "Ammo", "Speed", "ReloadTime", "Damage", "FireDuration" })
         {
-            Link(panel, "alreadyMaxedOut_" + stat, Node("AlreadyMaxedOutPopup_" + stat, panel.transform, false));
-            Link(panel, "upgradeSuccessful_" + stat, Node("UpgradeSuccessfulPopup_" + stat, panel.transform, false));
+            Link(panel, "alreadyMaxedOut_" + stat, Notice("AlreadyMaxedOutPopup_" + stat, panel.transform));
+            Link(panel, "upgradeSuccessful_" + stat, Notice("UpgradeSuccessfulPopup_" + stat, panel.transform));
         }
+        Link(panel, "weaponUnlockSuccessful", Notice("WeaponUnlockSuccessfulPopup", panel.transform));
+        Link(panel, "weaponAlreadySelectedMessageBox", Notice("WeaponAlreadySelectedPopup", panel.transform));
         CharacterCarousel carousel = Link(panel, "characterCorousal", Node("CharacterCarousel", panel.transform).AddComponent<CharacterCarousel>());
         for (int i = 0; i < Weapons.Length; i++)
             Node("WeaponElement_" + Weapons[i], carousel.transform).AddComponent<WeaponElement>().weaponId = (WeaponManager.WEAPON_TYPE)i;
+    }
+
+    // A notice that closes by itself a few seconds after it shows.
+    static GameObject Notice(string name, Transform parent)
+    {
+        GameObject notice = Node(name, parent, false);
+        notice.AddComponent<DisableInFewSeconds>().seconds = 3f;
+        return notice;
     }
 
     // A finger that taps on a button to show the player where to press.

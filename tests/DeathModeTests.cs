@@ -96,6 +96,38 @@ public class DeathModeTests
         Assert.Empty(Engine.Exceptions);
     }
 
+    [Fact]
+    public void TheCardsUnlockAndEquipTwoNewWeaponsThatBothFireOnTheTaxi()
+    {
+        Game.ToMainMenu();
+        Random.InitState(5);
+        GeneralManager.instance.SetCurrentTutorialStep(TutorialManager.TUTORIAL_STEPS.TUTORIAL_DONE);
+        GeneralManager.instance.SetTotalCoins(100);
+        GamePlayController gpc = Enter("PlayButtonClicked");
+        Commands.Execute("GamePlayController.WeaponsButtonPressed");
+        WeaponsPanel panel = Object.FindObjectOfType<WeaponsPanel>();
+        Assert.Equal("Plasma Beam", GameObject.Find("WeaponElement_PlasmaBeam").GetComponent<WeaponElement>().title.text);
+
+        Commands.Execute("WeaponElement_PlasmaBeam.UnlockPressed");
+        Assert.True(panel.noEnoughCoinsText.activeSelf);
+        Assert.False(WeaponManager.instance.IsUnlocked(WeaponManager.WEAPON_TYPE.PLASMA_BEAM));
+        Assert.Equal(100, GeneralManager.instance.GetTotalCoins());
+        Game.RunUntil(() => !panel.noEnoughCoinsText.activeSelf, 5f, "the notice to close");
+
+        GeneralManager.instance.SetTotalCoins(50000);
+        foreach (string press in new[] { "WeaponElement_SoloGun.UnlockPressed", "WeaponElement_PlasmaBeam.UnlockPressed",
+            "WeaponElement_SoloGun.EquipAsWeapon1Pressed", "WeaponElement_PlasmaBeam.EquipAsWeapon2Pressed", "WeaponsPanel.CancelButtonPressed" })
+            Commands.Execute(press);
+        Assert.Equal(50000 - WeaponManager.instance.GetWeaponUnlockCost(WeaponManager.WEAPON_TYPE.SOLO_GUN) - WeaponManager.instance.GetWeaponUnlockCost(WeaponManager.WEAPON_TYPE.PLASMA_BEAM), GeneralManager.instance.GetTotalCoins());
+        Assert.Equal((int)WeaponManager.WEAPON_TYPE.PLASMA_BEAM, PlayerPrefs.GetInt("CurrentWeapon2"));
+        Assert.Equal("Solo Gun", panel.weapon1Title.text);
+        Assert.False(gpc.weaponButton_Bazooka.activeSelf);
+        Commands.Execute("down FireSoloGunButton");
+        Commands.Execute("down FirePlasmaBeamButton");
+        PlayUntil(() => Spawned("SoloGunMuzzle") && Spawned("PlasmaBeam") && TaxiAsOpponent_DeathMode.health < 100f, 30f, "hits from the new pair");
+        Assert.Empty(Engine.Exceptions);
+    }
+
     static readonly string[] Kinds = { "Bazooka", "MachineGun", "SoloGun", "PlasmaGun", "TaserGun", "LaserGun", "PlasmaMiniGun",
         "RocketLauncher", "DualRocketLauncher", "QuadRocketLauncher", "PlasmaBeam", "PlasmaBeamHeavy" };
     static readonly string[] Shots = { "BazookaMuzzle", "VulcanMuzzle", "SoloGunMuzzle", "PlasmaGunMuzzle", "TaserGunMuzzle", "LaserImpulseMuzzle",
@@ -130,6 +162,7 @@ public class DeathModeTests
         WeaponManager.instance.SetReloadTimeBarNumber(WeaponManager.WEAPON_TYPE.MACHINE_GUN, 4);
         WeaponManager.instance.SetFireDurationBarNumber(WeaponManager.WEAPON_TYPE.PLASMA_BEAM, 1);
         Relaunch();
+        Random.InitState(5);
         GamePlayController gpc = Enter("PlayButtonClicked");
         Text ammo = gpc.weaponButton_MachineGun.GetComponent<FireMachineGunButton>().ammoCountText;
         Assert.Equal("80", ammo.text);
