@@ -132,7 +132,7 @@ public class MultiplayerManager : MonoBehaviour, RealTimeMultiplayerListener
         LeaveRoom();
     }
 
-    // 'H' carries the opponent's health as its own car keeps it.
+    // 'H' carries the opponent's health out of 100: the taxi's as it keeps it, the police's as a share of its start.
     public void OnRealTimeMessageReceived(bool isReliable, string senderId, byte[] data)
     {
         if (data[0] == (byte)'P')

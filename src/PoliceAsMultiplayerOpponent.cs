@@ -285,6 +285,7 @@ public class PoliceAsMultiplayerOpponent : MonoBehaviour
         transform.localPosition = new Vector3(0, transform.localPosition.y, TaxiAsPlayer.thisPosition.z - 1000);
 
         elapsedTime = 0f;
+        health = 100;
         yield return null;
         healthImage.color = Color.Lerp(Color.red, Color.green, health / 100f);
         healthImage.fillAmount = 1;

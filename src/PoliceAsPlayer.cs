@@ -259,6 +259,7 @@ public class PoliceAsPlayer : MonoBehaviour
 			if (elapsedTime >= 1f)
 			{
 				health -= 1f;
+				SendHealth();
 				elapsedTime = 0f;
 			}
 			gamePlayController.healthFillbar_Police.fillAmount = health / originalHealth;
@@ -528,6 +529,19 @@ public class PoliceAsPlayer : MonoBehaviour
 		{
 			health = 0f;
 		}
+		SendHealth();
+	}
+
+	/// <summary>
+	/// In multiplayer the other host gets 'H' and the health as a share of the starting health, so
+	/// a stake's 200 sends 100. Outside a room nothing is sent.
+	/// </summary>
+	private void SendHealth()
+	{
+		byte[] data = new byte[2];
+		data[0] = (byte)'H';
+		data[1] = (byte)(health / originalHealth * 100f);
+		MultiplayerManager.instance.SendData(data);
 	}
 
 	private void OnCollisionEnter(Collision incomingCollision)

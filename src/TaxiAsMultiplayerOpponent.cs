@@ -194,6 +194,13 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
             }
         }
 
+        if (health >= 0)
+        {
+            healthImage.color = Color.Lerp(Color.red, Color.green, health / 100);
+            healthImage.fillAmount = health / 100;
+            healthPercentage.text = health.ToString();
+        }
+
         if (health <= 0)
         {
             StartCoroutine(BlinkOpponentCar());

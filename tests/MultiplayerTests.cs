@@ -105,10 +105,10 @@ public class MultiplayerTests
         Assert.True(Behind(taxi.Do("show"), "PoliceAsMultiplayerOpponent") < Behind(t, "PoliceAsMultiplayerOpponent") - 30);
 
         // In turns one car brakes until its arrow shows the other 200 ahead: each time the taxi drives through the police, the
-        // ram costs it health, until it is eliminated on both sides.
+        // ram costs it health, which the police's host shows, until it is eliminated on both sides.
         Host braking = taxi, driving = police;
         braking.Do("down BrakePointerListener");
-        bool policeSaw = false, taxiSaw = false;
+        bool policeSaw = false, taxiSaw = false, policeSaw20 = false;
         int policeBehind = 0, taxiBehind = 0;
         for (int i = 0; i < 120 && !(policeSaw && taxiSaw); i++)
         {
@@ -120,6 +120,7 @@ public class MultiplayerTests
             t = taxi.Do("show");
             policeSaw |= p.Contains("[Canvas/_UIContainer/SuspectEliminatedPanel]");
             taxiSaw |= t.Contains("[Canvas/_UIContainer/SuspectEliminatedPanel]");
+            policeSaw20 |= p.Contains("TaxiAsMultiplayerOpponent(Clone)/healthPercentage: \"20\"");
             int before = braking == taxi ? taxiBehind : policeBehind;
             taxiBehind = Behind(p, "TaxiAsMultiplayerOpponent");
             policeBehind = Behind(t, "PoliceAsMultiplayerOpponent");
@@ -132,17 +133,31 @@ public class MultiplayerTests
             }
         }
         Assert.True(policeSaw && taxiSaw, "the taxi was not eliminated on both sides");
+        Assert.True(policeSaw20, "the police's host did not show the taxi's health after the rams");
         police.Do("wait 1");
         taxi.Do("wait 1");
         Assert.Equal(1, police.Saved("TotalSuspectsEliminated"));
         Assert.Equal(1, taxi.Saved("TotalSuspectsEliminated"));
 
-        // The police leaves for the menu; the room ends on both sides.
-        police.Do("UIControl.PauseGame");
-        police.Do("wait 1");
-        police.Do("UIControl.MainMenuAfterPause");
-        Assert.Contains("scene MainMenu", police.Do("wait 3"));
-        for (int i = 0; i < 50 && !taxi.Errors.Contains("Opponent left the room"); i++) { Thread.Sleep(20); taxi.Do("wait 0.1"); }
+        // The police boosts: its health, sent as a share of the stake's 200, drains on the taxi's host until the police is
+        // eliminated there as its own game ends.
+        police.Do("down NitrousPointerListener");
+        police.Do("wait 100");
+        Thread.Sleep(100);
+        taxi.Do("wait 0.02");
+        Assert.Matches("PoliceAsMultiplayerOpponent\\(Clone\\)/healthPercentage: \"[1-9]\\d?\"", taxi.Do("show"));
+        police.Do("wait 120");
+        Thread.Sleep(100);
+        taxi.Do("wait 0.02");
+        Assert.Contains("[Canvas/_UIContainer/GameOverPanel]", police.Do("show"));
+        Assert.Contains("[Canvas/_UIContainer/PoliceEliminatedPanel]", taxi.Do("show"));
+
+        // The taxi leaves for the menu; the room ends on both sides.
+        taxi.Do("UIControl.PauseGame");
+        taxi.Do("wait 1");
+        taxi.Do("UIControl.MainMenuAfterPause");
+        Assert.Contains("scene MainMenu", taxi.Do("wait 3"));
+        for (int i = 0; i < 50 && !police.Errors.Contains("Opponent left the room"); i++) { Thread.Sleep(20); police.Do("wait 0.1"); }
         Assert.Contains("Left the room", police.Errors);
         Assert.Contains("Left the room", taxi.Errors);
         Assert.DoesNotContain("Exception", police.Errors + taxi.Errors);
