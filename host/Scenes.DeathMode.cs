@@ -24,7 +24,7 @@ public static partial class Scenes
         Link(gpc, "weapon2Button", Node("Weapon2Slot", menu).transform as RectTransform).localPosition = new Vector3(400f, -200f, 0f);
         foreach (string weapon in Weapons)
         {
-            GameObject button = Link(gpc, "weaponButton_" + weapon, Node("Fire" + weapon + "Button", menu));
+            GameObject button = Link(gpc, "weaponButton_" + weapon, Node("Fire" + weapon + "Button", menu, false));
             Link(button.AddComponent(typeof(GamePlayController).Assembly.GetType("Fire" + weapon + "Button")), "gameplayController", gpc);
         }
         Link(menu.GetComponent<IngamePanel>(), "weaponsButton", Link(gpc, "weaponsButton", Node("WeaponsButton", menu)));
