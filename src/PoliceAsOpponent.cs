@@ -711,6 +711,7 @@ public class PoliceAsOpponent : MonoBehaviour
         this.rigidBody.velocity = Vector3.zero;
         this.gamePlayController.numOfPoliceEliminated++;
         this.gamePlayController.enemiesEliminatedCount++;
+        this.gamePlayController.UpdateEnemiesEliminatedCount();
         PlayerPrefs.SetInt("TotalPoliceEliminated", PlayerPrefs.GetInt("TotalPoliceEliminated", 0) + 1);
         this.gamePlayController.policeEliminateBonus.gameObject.SetActive(true);
         this.taxiCarCntrl.UpdateHealth(20);

@@ -147,6 +147,7 @@ public class IngameTests
         Game.RunUntil(() => gpc.numOfPoliceEliminated > 0, 3f, "the police eliminated");
         Scenes.Run(1f);
         Assert.Equal(1, gpc.numOfPoliceEliminated);
+        Assert.Equal("1", gpc.enemiesEliminatedText.text);
         Assert.Equal(Math.Min(health + 20f, 100f), taxi.health);
         Assert.True(PoliceAsOpponent.health > 90f);
         Assert.True(Shown("PoliceEliminatedPanel"));
