@@ -137,6 +137,8 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour m in Running()) if (m.started && !m.destroyed && m.enabled && m.gameObject.activeInHierarchy) Call(m, message, null, false);
         }
+        // OnApplicationPause on every live behaviour, as Unity raises it when the app goes to the background and comes back.
+        internal static void ApplicationPause(bool paused) { foreach (MonoBehaviour m in Running()) Call(m, "OnApplicationPause", paused, true); }
         static IEnumerable<Coroutine> Coroutines() { return behaviours.Where(m => !m.destroyed).SelectMany(m => m.coroutines).ToList(); }
 
         // The game's thread: task continuations that game code schedules run here, at the start of the next frame.

@@ -77,7 +77,12 @@ namespace UnityEngine
         public static string loadedLevelName { get { return SceneManager.GetActiveScene().name; } }
         public static void LoadLevel(int index) { SceneManager.LoadScene(index); }
         public static void LoadLevel(string name) { SceneManager.LoadScene(name); }
-        public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
+        // As on a phone, the game goes to the background (paused on the next frame) and the player comes back a frame later.
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("OpenURL " + url);
+            Engine.RunNextFrame(() => { Engine.ApplicationPause(true); Engine.RunNextFrame(() => Engine.ApplicationPause(false)); });
+        }
         public static void Quit() { QuitRequested = true; Console.WriteLine("Application.Quit"); }
     }
 
