@@ -54,6 +54,7 @@ public static partial class Scenes
         Add<Image>("NitroButton", h).gameObject.AddComponent<NitrousPointerListener>();
         Add<Image>("RightArrowButton", h).gameObject.AddComponent<RightArrowInput>();
         Add<Image>("LeftArrowButton", h);
+        hud.GG_Button = Add<Image>("GG_Button", h).gameObject.AddComponent<GG_ClickableUnit>().gameObject;
         gpc.taxiEliminateBonus = Fading("TaxiEliminateBonus", u);
         gpc.policeEliminateBonus = Fading("PoliceEliminateBonus", u);
         gpc.taxiHealthReducedTextList = new List<Text> { Fading("TaxiHealthReduced1", u), Fading("TaxiHealthReduced2", u) };
@@ -122,7 +123,7 @@ public static partial class Scenes
         pause.gameObject.AddComponent<Image>();
         pause.bg = Slide("Bg", pause.transform);
         pause.watchButton = Slide("WatchButton", pause.transform);
-        pause.clickableUnit = Slide("ClickableUnit", pause.transform);
+        pause.clickableUnit = Slide("ClickableUnit", pause.transform).AddComponent<GG_ClickableUnit>().gameObject;
         pause.notificationText = Label("Notification", pause.transform);
         gpc.pauseMenuPanel = ui.pauseMenu = pause.gameObject;
         var settings = Add<SettingsManager>("SettingsPanel", u, false);

@@ -12,6 +12,7 @@ public static partial class Scenes
         var mainPanel = MenuPanel<MainMenuPanel>(menu, "mainMenuPanel", true, "bg");
         Link(menu, "mainMenuPanelNotificationText", Node("mainMenuPanelNotificationText", mainPanel.transform, false).AddComponent<Text>());
         var levels = MenuPanel<LevelSelectionPanelScript>(menu, "levelSelectionPanel", false, "bg", "clickableUnit", "balanceCoinsGO");
+        levels.clickableUnit.AddComponent<GG_ClickableUnit>();
         Link(menu, "levelSelectionPanelNotificationText", Node("levelSelectionPanelNotificationText", levels.transform, false).AddComponent<Text>());
         Link(menu, "highwayLevelButton", LevelButton("HighwayLevelButton", levels.transform));
         MenuPanel<LoadingPanel>(menu, "loadingPanel", false);
