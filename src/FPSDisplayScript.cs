@@ -20,7 +20,8 @@ public class FPSDisplayScript : MonoBehaviour {
 		}
 		else
 		{
-			lastFPS = fps;
+			// The +1 counts the frame that crossed the one-second mark, which skips the increment.
+			lastFPS = fps + 1;
 			timeA = Time.time;
 			fps = 0;
 			

@@ -25,7 +25,7 @@ public class ComponentTests
         FPSDisplay fps = Make<FPSDisplay>(typeof(Text));
         fps.fpsText = fps.GetComponent<Text>();
         FPSDisplayScript fpsScript = Make<FPSDisplayScript>();
-        Scenes.Run(2.1f);
+        Scenes.Run(8.1f); // past the clock's first seconds, where its float steps fall a hair short of 0.02
         Assert.Equal("50", fps.fpsText.text);
         Assert.Equal(50, fpsScript.lastFPS);
         fpsScript.lastFPS = 0;
