@@ -159,6 +159,8 @@ public static partial class Scenes
             Trigger(brake.gameObject, new Vector3(0f, 0f, 10f));
         }
         gpc.trafficCars = traffic;
+        // The mission objects that GamePlayController spawns (it reads indices 1 to 3).
+        gpc.missionObjects = new[] { null, RoadObject("Cone"), RoadObject("WoodenDrum"), RoadObject("HayBundle") };
         gpc.helicoptor = Add<Helicoptor>("Helicoptor", null).gameObject;
         gpc.burningTaxi1 = Add<BurningTaxi>("BurningTaxi1", null, false).gameObject;
         gpc.burningTaxi2 = Add<BurningTaxi>("BurningTaxi2", null, false).gameObject;
@@ -233,6 +235,17 @@ public static partial class Scenes
         box.isTrigger = true;
         box.center = center;
         box.size = new Vector3(4f, 3f, 10f);
+    }
+
+    // A mission object prefab: spawned 5 above the road (its box reaches down to the cars), it keeps pace with the road.
+    static GameObject RoadObject(string name)
+    {
+        GameObject g = Engine.Prefab(name);
+        g.AddComponent<MissionObject>();
+        g.AddComponent<ImpactMovement>();
+        g.AddComponent<Rigidbody>().useGravity = false;
+        Trigger(g, new Vector3(0f, -5f, 0f));
+        return g;
     }
 
     static GameObject Car(string name, string tag, Vector3 position)

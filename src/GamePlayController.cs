@@ -779,6 +779,14 @@ public class GamePlayController : MonoBehaviour
         // One coroutine drives every traffic type. Coins are generated only in escape mode.
         StartCoroutine(StartGeneratingTrafficCar());
 
+        // The mission objects come only where the police player's car counts them.
+        if (MainMenuNew.currentMainGameMode == MainMenuNew.MainGameMode.DASH_MODE && MainMenuNew.currentHuntMode == MainMenuNew.HuntModeType.POLICE_AS_PLAYER)
+        {
+            StartCoroutine(GenerateMissionObject_Cones());
+            StartCoroutine(GenerateMissionObject_Drums());
+            StartCoroutine(GenerateMissionObject_Haybundles());
+        }
+
         if (MainMenuNew.currentMainGameMode == MainMenuNew.MainGameMode.ESCAPE_MODE)
         {
             StopCoroutine(GenerateCoins());

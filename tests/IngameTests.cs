@@ -136,6 +136,21 @@ public class IngameTests
     }
 
     [Fact]
+    public void PoliceSteeringIntoAConeOnTheRoadCountsItForTheMissions()
+    {
+        Play(Hunt.POLICE_AS_PLAYER);
+        Go();
+        Game.RunUntil(() => GameObject.Find("Cone(Clone)") != null, 45f, "a cone");
+        Transform cone = GameObject.Find("Cone(Clone)").transform;
+        Game.RunUntil(() =>
+        {
+            Input.acceleration = new Vector3(Mathf.Clamp((cone.position.x - Car.position.x) / 10f, -0.1f, 0.1f), 0f, 0f);
+            return DataManager.instance.GetNumberOfConesHit() == 1;
+        }, 10f, "the cone hit");
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void TaxiFleeingPoliceCountsOnePoliceEliminationAndHeals()
     {
         Play(Hunt.TAXI_AS_PLAYER);

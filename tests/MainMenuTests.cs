@@ -259,19 +259,19 @@ public class MainMenuTests
     public void CareerMissionsCompleteFromCounters()
     {
         Menu();
-        DataManager.instance.SetNumberOfCoinsHit(40);
+        DataManager.instance.SetNumberOfHaybundlesRemoved(20);
         DataManager.instance.SetNumberOfConesHit(7);
         Do("close mainMenuPanel", "open CareerModePanel");
-        Assert.Equal(("Level : 1", "Collect 40 coins. 0 to go.", "Hit 20 cones. 13 to go."), (Text("levelText"), Text("activeMissionDes2"), Text("activeMissionDes3")));
+        Assert.Equal(("Level : 1", "Remove 20 hay bundles. 0 to go.", "Hit 20 cones. 13 to go."), (Text("levelText"), Text("activeMissionDes2"), Text("activeMissionDes1")));
         Assert.False(Obj("mission2Tick").activeSelf);
         Do("close CareerModePanel", "MissionManager.StartTimer", "wait 0.1", "open CareerModePanel");
         Assert.True(Obj("mission2Tick").activeSelf);
-        Assert.False(Obj("mission3Tick").activeSelf);
-        Assert.Equal(0, DataManager.instance.GetNumberOfCoinsHit());
+        Assert.False(Obj("mission1Tick").activeSelf);
+        Assert.Equal(0, DataManager.instance.GetNumberOfHaybundlesRemoved());
         DataManager.instance.SetNumberOfConesHit(20);
-        DataManager.instance.SetNumberOfPowerBoosterUsed(5);
+        DataManager.instance.SetNumberOfDrumsHit(30);
         Do("wait 0.1", "close CareerModePanel", "open CareerModePanel");
-        Assert.Equal(("Level : 2", "Remove 20 hay bundles. 20 to go."), (Text("levelText"), Text("activeMissionDes1")));
+        Assert.Equal(("Level : 2", "Hit 30 cones. 30 to go."), (Text("levelText"), Text("activeMissionDes1")));
         Assert.Empty(Engine.Exceptions);
     }
 }
