@@ -269,6 +269,7 @@ public class PoliceAsMultiplayerOpponent : MonoBehaviour
         rigidBody.velocity = Vector3.zero;
         gamePlayController.numOfPoliceEliminated++;
         ++gamePlayController.enemiesEliminatedCount;
+        gamePlayController.UpdateEnemiesEliminatedCount();
         gamePlayController.policeNeutralizedPanel.SetActive(true);
         var delay = 0.25f;
 
@@ -292,6 +293,8 @@ public class PoliceAsMultiplayerOpponent : MonoBehaviour
         healthPercentage.text = health.ToString();
         yield return new WaitForSeconds(2f);
         gamePlayController.policeNeutralizedPanel.GetComponent<PoliceEliminatedPanel>().RemoveAnim();
+        // The police's health reaches 0 only as its run ends on its own host, so the match ends here too.
+        GameObject.Find("PlayerCar").GetComponent<TaxiAsPlayerInMultiplayer>().EndGame();
     }
 
     private void OnCollisionEnter(Collision incomingCollision)

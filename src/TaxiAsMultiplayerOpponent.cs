@@ -277,6 +277,8 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
     {
         rigidBody.velocity = Vector3.zero;
         gamePlayController.numOfSuspectsEliminated++;
+        gamePlayController.enemiesEliminatedCount++;
+        gamePlayController.UpdateEnemiesEliminatedCount();
         PlayerPrefs.SetInt("TotalSuspectsEliminated", PlayerPrefs.GetInt("TotalSuspectsEliminated", 0) + 1);
         policeCarCntrl.SetHealth(20);
         gamePlayController.suspectNeutralizedPanel.SetActive(true);

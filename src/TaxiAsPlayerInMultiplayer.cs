@@ -210,6 +210,18 @@ public class TaxiAsPlayerInMultiplayer : MonoBehaviour
 		GoogleAnalyticsV4.instance.LogEvent ("SuspectEliminated:" + gamePlayController.numOfSuspectsEliminated.ToString ());
 	}
 
+	public void EndGame ()
+	{
+		rigidBody.velocity = Vector3.zero;
+		CAR_SPEED = DEFAULT_CAR_SPEED;
+		GamePlayController.isGameEnded = true;
+		if (gameEnded != null)
+			gameEnded (null, null);
+
+		iTween.ShakePosition (gamePlayController.main3DCamera.gameObject, new Vector3 (1f, 1f, 1f), 0.6f);
+		rigidBody.constraints = RigidbodyConstraints.FreezeAll;
+	}
+
 	void OnDisable ()
 	{
 		// The flag lets any running BlinkHealthBar loop exit once the object is enabled again.

@@ -81,6 +81,9 @@ public class MultiplayerTests
         using Host police = new Host(port), taxi = new Host(port);
         police.Do("wait 12");
         taxi.Do("wait 12");
+        // Players past the tutorial, whose HUD counts eliminations.
+        police.Do("GeneralManager.SetCurrentTutorialStep TUTORIAL_DONE");
+        taxi.Do("GeneralManager.SetCurrentTutorialStep TUTORIAL_DONE");
         // The first to press a stake waits in the room, the second joins it; both load the chase.
         police.Do("open BetSelectionScreen");
         police.Do("BetSelection.StartMultiplayerWith1000Bet");
@@ -108,7 +111,7 @@ public class MultiplayerTests
         // ram costs it health, which the police's host shows, until it is eliminated on both sides.
         Host braking = taxi, driving = police;
         braking.Do("down BrakePointerListener");
-        bool policeSaw = false, taxiSaw = false, policeSaw20 = false;
+        bool policeSaw = false, taxiSaw = false, policeSaw20 = false, policeCounted = false;
         int policeBehind = 0, taxiBehind = 0;
         for (int i = 0; i < 120 && !(policeSaw && taxiSaw); i++)
         {
@@ -121,6 +124,7 @@ public class MultiplayerTests
             policeSaw |= p.Contains("[Canvas/_UIContainer/SuspectEliminatedPanel]");
             taxiSaw |= t.Contains("[Canvas/_UIContainer/SuspectEliminatedPanel]");
             policeSaw20 |= p.Contains("TaxiAsMultiplayerOpponent(Clone)/healthPercentage: \"20\"");
+            policeCounted |= p.Contains("EnemiesEliminated: \"1\"");
             int before = braking == taxi ? taxiBehind : policeBehind;
             taxiBehind = Behind(p, "TaxiAsMultiplayerOpponent");
             policeBehind = Behind(t, "PoliceAsMultiplayerOpponent");
@@ -134,6 +138,7 @@ public class MultiplayerTests
         }
         Assert.True(policeSaw && taxiSaw, "the taxi was not eliminated on both sides");
         Assert.True(policeSaw20, "the police's host did not show the taxi's health after the rams");
+        Assert.True(policeCounted, "the police's HUD did not count the elimination");
         police.Do("wait 1");
         taxi.Do("wait 1");
         Assert.Equal(1, police.Saved("TotalSuspectsEliminated"));
@@ -149,13 +154,21 @@ public class MultiplayerTests
         police.Do("wait 120");
         Thread.Sleep(100);
         taxi.Do("wait 0.02");
-        Assert.Contains("[Canvas/_UIContainer/GameOverPanel]", police.Do("show"));
-        Assert.Contains("[Canvas/_UIContainer/PoliceEliminatedPanel]", taxi.Do("show"));
+        p = police.Do("show");
+        Assert.Contains("[Canvas/_UIContainer/GameOverPanel]", p);
+        Assert.Contains("[Canvas/_UIContainer/PoliceEliminatedPanel]", t = taxi.Do("show"));
+        Assert.Contains("EnemiesEliminated: \"1\"", t);
+
+        // Once the police-eliminated panel has shown, the taxi's run ends too; each game over counts its one elimination.
+        Assert.Contains("[Canvas/_UIContainer/GameOverPanel]", t = taxi.Do("wait 3") + taxi.Do("show"));
+        foreach (string over in new[] { p, t })
+        {
+            Assert.Contains("SuspectsEliminated: \"SUSPECTS ELIMINATED:1\"", over);
+            Assert.Contains("EarnedCoins: \"150\"", over);
+        }
 
         // The taxi leaves for the menu; the room ends on both sides.
-        taxi.Do("UIControl.PauseGame");
-        taxi.Do("wait 1");
-        taxi.Do("UIControl.MainMenuAfterPause");
+        taxi.Do("GameOverScreenPanel.MainMenuButtonPressed");
         Assert.Contains("scene MainMenu", taxi.Do("wait 3"));
         for (int i = 0; i < 50 && !police.Errors.Contains("Opponent left the room"); i++) { Thread.Sleep(20); police.Do("wait 0.1"); }
         Assert.Contains("Left the room", police.Errors);
