@@ -123,7 +123,8 @@ public class CareerModePanelDetails : MonoBehaviour {
 			case "REMOVE_20_TYRES":
 				{
 					if (!m.IsCompleted()) {
-						int goal = MissionManager.instance.GetGoal (m.GetId ()) - DataManager.instance.GetNumberOfPowerBoosterUsed();
+						// No counter of removed tyres is kept, so the whole goal is shown.
+						int goal = MissionManager.instance.GetGoal (m.GetId ());
 						return goal + " to go.";
 					} else {
 						return "0 to go";
@@ -143,7 +144,8 @@ public class CareerModePanelDetails : MonoBehaviour {
 		    case "REMOVE_30_TYRES":
 				{
 					if (!m.IsCompleted()) {
-						int goal = MissionManager.instance.GetGoal (m.GetId ()) - DataManager.instance.GetNumberOfPowerBoosterUsed();
+						// No counter of removed tyres is kept, so the whole goal is shown.
+						int goal = MissionManager.instance.GetGoal (m.GetId ());
 						return goal + " to go.";
 					} else {
 						return "0 to go";

@@ -60,7 +60,7 @@ public class ChaseModeRodView : MonoBehaviour {
 	void Update () {
 		
 		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE
-			|| MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.NONE) {
+			|| MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.NONE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE) {
 			
 			float playerPosX = TaxiAsPlayer.thisPosition.x;
 			float playerPosY = TaxiAsPlayer.thisPosition.y;

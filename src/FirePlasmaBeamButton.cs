@@ -59,9 +59,11 @@ public class FirePlasmaBeamButton : MonoBehaviour {
 	public void OnPointerUp () {
 		if (plasmaBeamTransform != null) {
 			F3DPoolManager.Pools ["GeneratedPool"].Despawn (plasmaBeamTransform);
+			plasmaBeamTransform = null;
 		} 
 		if (plasmaBeamAudioLoopTransform != null) {
 			F3DPoolManager.Pools ["GeneratedPool"].Despawn (plasmaBeamAudioLoopTransform);
+			plasmaBeamAudioLoopTransform = null;
 		}
 
 		isPointerDown = false;

@@ -62,9 +62,11 @@ public class FirePlasmaBeamHeavyButton : MonoBehaviour {
 		isPointerDown = false;
 		if (plasmaBeamHeavyTransform != null) {
 			F3DPoolManager.Pools ["GeneratedPool"].Despawn (plasmaBeamHeavyTransform);
+			plasmaBeamHeavyTransform = null;
 		}
 		if (plasmaBeamHeavyAudioLoopTransform != null) {
 			F3DPoolManager.Pools ["GeneratedPool"].Despawn (plasmaBeamHeavyAudioLoopTransform);
+			plasmaBeamHeavyAudioLoopTransform = null;
 		}
 	}
 

@@ -395,7 +395,8 @@ public class GamePlayController : MonoBehaviour
                 TaxiAsPlayer.gameEnded += onGameEnd;
             }
         }
-        else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE)
+        else if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE ||
+            MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE)
         {
             PoliceAsPlayer_DeathMode.gameEnded += onGameEnd;
         }
@@ -1136,6 +1137,8 @@ public class GamePlayController : MonoBehaviour
         common.weapon3D_RocketLauncher.SetActive(false);
         common.weapon3D_DualRocketLauncher.SetActive(false);
         common.weapon3D_QuadRocketLauncher.SetActive(false);
+        common.weapon3D_PlasmaBeam.SetActive(false);
+        common.weapon3D_PlasmaBeamHeavy.SetActive(false);
 
         Vector3 localPos;
 
@@ -1723,7 +1726,7 @@ public class GamePlayController : MonoBehaviour
             return;
 
         // Pickups drop 5 units up, 1510–1590 units ahead, in steps of 10.
-        GameObject newPowerObj = Instantiate(powerPickups[UnityEngine.Random.Range(0, powerPickups.Length - 1)]);
+        GameObject newPowerObj = Instantiate(powerPickups[UnityEngine.Random.Range(0, powerPickups.Length)]);
         newPowerObj.transform.position = new Vector3(UnityEngine.Random.Range(-10, 10),
                                          5.0f, //y-axis........
                                          playerObj.transform.position.z + 1500 + UnityEngine.Random.Range(1, 10) * 10);
@@ -1904,7 +1907,7 @@ public class GamePlayController : MonoBehaviour
 
             if (isNitrousOn && !isGameEnded && !UIControl.isBrakesOn && !UIControl.isCountdownGoingOn && !UIControl.isGamePaused)
             {
-                GameObject generatedCoins = Instantiate(coinsParent[UnityEngine.Random.Range(0, coinsParent.Length - 1)]);
+                GameObject generatedCoins = Instantiate(coinsParent[UnityEngine.Random.Range(0, coinsParent.Length)]);
                 generatedCoins.transform.position = new Vector3(UnityEngine.Random.Range(-14, 6), 2.0f, playerObj.transform.position.z + 1500);
             }
 

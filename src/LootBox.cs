@@ -71,8 +71,8 @@ public class LootBox : MonoBehaviour
 
     public void LootBox_UnlockWithKeysPressed()
     {
-        // Needs strictly more keys than the cost; with exactly the cost, nothing happens.
-        if (GeneralManager.instance.GetTotalKeys() > costInKeysInt)
+        // Needs at least as many keys as the cost; with fewer, nothing happens.
+        if (GeneralManager.instance.GetTotalKeys() >= costInKeysInt)
         {
             LootBoxManager.instance.UnlockLootBox(lootBoxId);
             GeneralManager.instance.SetTotalKeys(GeneralManager.instance.GetTotalKeys() - costInKeysInt);

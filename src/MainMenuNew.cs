@@ -78,9 +78,9 @@ public class MainMenuNew : MonoBehaviour
 
     public void ShowCoinAwardedNotification(int coins)
     {
-        // The message goes to every component on this object and its children that has a method
-        // with this name.
-        this.gameObject.BroadcastMessage("ShowCoinAwardedNotification", coins);
+        // The message goes to every component on the free coins panel and its children that has a
+        // method with this name.
+        freeCoinsPanel.BroadcastMessage("ShowCoinAwardedNotification", coins);
     }
 
     /// <summary>
@@ -335,27 +335,27 @@ public class MainMenuNew : MonoBehaviour
 
         if (dessertLevelClicked)
         {
-            GeneralManager.instance.SetTotalCoins(GeneralManager.instance.GetTotalCoins() - 5000);
+            GeneralManager.instance.SetTotalCoins(GeneralManager.instance.GetTotalCoins() - (int)FirebaseRemoteConfigManager.instance.GetRemoteConfigIntVal("Dessert_Level_Unlock_Cost"));
             PlayerPrefs.SetInt("DessertLevelUnlocked", 1);
 
             GoogleAnalyticsV4.instance.LogEvent("LevelBought:Dessert");
 
             buyLevelPopup.GetComponent<BuyLevelPopupPanel>().UnlockDessert();
 
-            GoogleAnalyticsV4.instance.LogResourceEvent(GAResourceFlowType.Sink, "UnlockLevel", "Dessert", "Coins", 5000);
+            GoogleAnalyticsV4.instance.LogResourceEvent(GAResourceFlowType.Sink, "UnlockLevel", "Dessert", "Coins", (int)FirebaseRemoteConfigManager.instance.GetRemoteConfigIntVal("Dessert_Level_Unlock_Cost"));
 
         }
 
         if (snowLevelClicked)
         {
-            GeneralManager.instance.SetTotalCoins(GeneralManager.instance.GetTotalCoins() - 10000);
+            GeneralManager.instance.SetTotalCoins(GeneralManager.instance.GetTotalCoins() - (int)FirebaseRemoteConfigManager.instance.GetRemoteConfigIntVal("Snow_Level_Unlock_Cost"));
             PlayerPrefs.SetInt("SnowLevelUnlocked", 1);
 
             GoogleAnalyticsV4.instance.LogEvent("LevelBought:Snow");
 
             buyLevelPopup.GetComponent<BuyLevelPopupPanel>().UnlockSnow();
 
-            GoogleAnalyticsV4.instance.LogResourceEvent(GAResourceFlowType.Sink, "UnlockLevel", "Snow", "Coins", 10000);
+            GoogleAnalyticsV4.instance.LogResourceEvent(GAResourceFlowType.Sink, "UnlockLevel", "Snow", "Coins", (int)FirebaseRemoteConfigManager.instance.GetRemoteConfigIntVal("Snow_Level_Unlock_Cost"));
         }
 
         levelSelectionPanel.SetActive(true);

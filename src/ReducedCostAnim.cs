@@ -29,6 +29,7 @@ public class ReducedCostAnim : MonoBehaviour {
 		startAnimation = true;
 		myColor = txt.color;
 		alpha = 1f;
+		rectTransform.position = originalPos;
 		// Rise per fixed step grows with screen height; at 1080 pixels and 300 that is 3.6 pixels.
 		movement = Screen.height / divisionFactor;
 	}

@@ -313,7 +313,6 @@ public class WeaponManager : MonoBehaviour {
 		switch (weaponType) {
 		case WEAPON_TYPE.PLASMA_BEAM: return true;
         case WEAPON_TYPE.PLASMA_BEAM_HEAVY: return true;
-        case WEAPON_TYPE.ROCKET_LAUNCHER: return true;
 		}
 		return false;
 	}

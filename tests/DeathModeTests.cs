@@ -221,6 +221,27 @@ public class DeathModeTests
     }
 
     [Fact]
+    public void ReleasingABeamAfterItsReloadLeavesTheTaxisBeamFiring()
+    {
+        foreach (var (kind, weapon) in new[] { ("PlasmaBeam", WeaponManager.WEAPON_TYPE.PLASMA_BEAM), ("PlasmaBeamHeavy", WeaponManager.WEAPON_TYPE.PLASMA_BEAM_HEAVY) })
+        {
+            Game.ToMainMenu();
+            GeneralManager.instance.SetCurrentTutorialStep(TutorialManager.TUTORIAL_STEPS.TUTORIAL_DONE);
+            WeaponManager.instance.SetWeapon2(weapon);
+            Relaunch();
+            Random.InitState(5);
+            Enter("DoubleAttackDeathModeSelected");
+            Commands.Execute("GamePlayController.DoubleAttack_" + kind + "Selected");
+            Commands.Execute("down Fire" + kind + "Button");
+            Game.RunUntil(() => !Spawned(kind), 10f, "the player's beam to end at its fire duration");
+            Game.RunUntil(() => Spawned(kind), 60f, "the taxi's beam");
+            Commands.Execute("up Fire" + kind + "Button"); // the finger lifts after the beam has ended
+            Assert.True(Spawned(kind), kind);
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+
+    [Fact]
     public void ARunDrainedToNothingEndsOnceSoAQuickReviveHolds()
     {
         Game.ToMainMenu();

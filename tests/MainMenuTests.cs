@@ -62,12 +62,12 @@ public class MainMenuTests
     [Fact]
     public void LevelsBoughtWithCoinsOrAVideoStayUnlocked()
     {
-        Menu();
+        Menu("\"Dessert_Level_Unlock_Cost\": 3000");
         Do("MainMenuNew.PlayButtonClicked", "wait 0.5", "MainMenuNew.SnowLevelClicked", "wait 0.5");
         Assert.True(Obj("freeCoinsPanel").activeSelf);
         Assert.False(Obj("buyLevelPopup").activeSelf);
         Do("MainMenuNew.ContinueOnFreeCoinsButtonClicked", "wait 0.5", "MainMenuNew.DessertLevelClicked", "MainMenuNew.BuyPopupBuy", "wait 0.5", "MainMenuNew.HighwayLevelClicked", "wait 0.1");
-        Assert.Equal(0, Coins);
+        Assert.Equal(2000, Coins); // charged the remote cost that was checked
         Assert.Equal("Highway level unlocked.", Text("levelSelectionPanelNotificationText"));
         Assert.Empty(Engine.Exceptions);
 
@@ -163,6 +163,8 @@ public class MainMenuTests
         GameAnalytics.designEvents.Clear();
         Do("MainMenuNew.FreeCoinsButtonPressed", "wait 0.5", "FreeCoinsPanelScript.ShowVideo", "wait 0.1");
         Assert.Equal((6000, "1000 coins awarded"), (Coins, Text("notificationText")));
+        Do("MainMenuNew.ShowCoinAwardedNotification 500");
+        Assert.Equal("500 coins awarded", Text("notificationText"));
         Assert.Equal(("40000 Coins Pack", "$1.99"), (Text("IAP_Desc2"), Text("IAP_price2")));
         string printed = Do("FreeCoinsPanelScript.IAP_CoinPack2_Pressed", "wait 0.1", "FreeCoinsPanelScript.TwitterShare", "FreeCoinsPanelScript.ShowFacebookShare", "FreeCoinsPanelScript.FBInvite", "wait 0.1");
         Assert.Equal(6000, Coins);
@@ -234,7 +236,7 @@ public class MainMenuTests
         Menu();
         LootBoxManager.instance.AddNewLootBox(new LootBoxManager.LootBoxInfo(LootBoxManager.LOOT_BOX_TYPE.LOOT_BOX_GOLD, 60, 5), 0);
         LootBoxManager.instance.AddNewLootBox(new LootBoxManager.LootBoxInfo(LootBoxManager.LOOT_BOX_TYPE.LOOT_BOX_SILVER, 30, 3), 1);
-        GeneralManager.instance.SetTotalKeys(7);
+        GeneralManager.instance.SetTotalKeys(5); // exactly the cost of the first box
         Do("close mainMenuPanel", "open LootBoxesPanel", "wait 2");
         LootBox[] boxes = UnityEngine.Object.FindObjectsOfType<LootBox>();
         int left = int.Parse(boxes[0].timerText.text);
@@ -242,7 +244,7 @@ public class MainMenuTests
         Assert.Equal(("5 Keys", (left - 30).ToString()), (boxes[0].costInKeys.text, boxes[1].timerText.text));
         Assert.True(boxes[2].emptySlotText.gameObject.activeSelf);
         Do("LootBox.LootBox_UnlockWithKeysPressed");
-        Assert.Equal((2, LootBoxManager.LOOT_BOX_STATE.UNLOCKED), (GeneralManager.instance.GetTotalKeys(), boxes[0].state));
+        Assert.Equal((0, LootBoxManager.LOOT_BOX_STATE.UNLOCKED), (GeneralManager.instance.GetTotalKeys(), boxes[0].state));
         Assert.True(boxes[0].claimButton.activeSelf);
         boxes[1].LootBox_UnlockWithVideoPressed();
         Do("wait 0.1");
