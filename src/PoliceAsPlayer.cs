@@ -271,12 +271,13 @@ public class PoliceAsPlayer : MonoBehaviour
 			if (!isHealthBarBlinking)
 			{
 				isHealthBarBlinking = true;
-				StartCoroutine(BlinkHealthBar());
+				StartCoroutine("BlinkHealthBar");
 			}
 		}
 		else if (isHealthBarBlinking)
 		{
-			StopCoroutine(BlinkHealthBar());
+			StopCoroutine("BlinkHealthBar");
+			gamePlayController.healthBarPolicePanel.SetActive(true);
 			isHealthBarBlinking = false;
 		}
 		if (!(health <= 0f))
@@ -332,7 +333,7 @@ public class PoliceAsPlayer : MonoBehaviour
 
 	private void OnDisable()
 	{
-		StopCoroutine(BlinkHealthBar());
+		StopCoroutine("BlinkHealthBar");
 		isHealthBarBlinking = false;
 	}
 
@@ -548,9 +549,9 @@ public class PoliceAsPlayer : MonoBehaviour
 	{
 		if (!UIControl.isCountdownGoingOn && !UIControl.isGamePaused && !GamePlayController.isGameEnded)
 		{
-			// Outside dash, 1v1 and multiplayer, whatever the car hits must carry trafficCar.
-			// isJustCollided skips repeated contacts with the same car.
-			if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.MULTIPLAYER && incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
+			// Outside dash, 1v1 and multiplayer, isJustCollided skips repeated contacts with the
+			// same traffic car.
+			if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.MULTIPLAYER && incomingCollision.gameObject.GetComponent<trafficCar>() != null && incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
 			{
 				return;
 			}

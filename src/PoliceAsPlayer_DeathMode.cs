@@ -206,12 +206,13 @@ public class PoliceAsPlayer_DeathMode : MonoBehaviour
             if (!this.isHealthBarBlinking)
             {
                 this.isHealthBarBlinking = true;
-                base.StartCoroutine(this.BlinkHealthBar());
+                base.StartCoroutine("BlinkHealthBar");
             }
         }
         else if (this.isHealthBarBlinking)
         {
-            base.StopCoroutine(this.BlinkHealthBar());
+            base.StopCoroutine("BlinkHealthBar");
+            this.gamePlayController.healthBarPolicePanel.SetActive(true);
             this.isHealthBarBlinking = false;
         }
         if (this.health <= 0f)
@@ -277,7 +278,7 @@ public class PoliceAsPlayer_DeathMode : MonoBehaviour
     }
     private void OnDisable()
     {
-        base.StopCoroutine(this.BlinkHealthBar());
+        base.StopCoroutine("BlinkHealthBar");
         this.isHealthBarBlinking = false;
     }
     /// <summary>
@@ -431,9 +432,9 @@ public class PoliceAsPlayer_DeathMode : MonoBehaviour
         {
             return;
         }
-        // Outside the four hunt and challenge modes, the collided object must have trafficCar.
-        // Hits on a car already marked isJustCollided are ignored.
-        if ((MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE) && incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
+        // Outside the four hunt and challenge modes, hits on a traffic car already marked
+        // isJustCollided are ignored.
+        if ((MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE) && incomingCollision.gameObject.GetComponent<trafficCar>() != null && incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
         {
             return;
         }

@@ -190,16 +190,16 @@ public class PoliceAsPlayer_DeathMode_DoubleAttack : MonoBehaviour
 			if (!isHealthBarBlinking)
 			{
 				isHealthBarBlinking = true;
-				StartCoroutine(BlinkHealthBar());
+				StartCoroutine("BlinkHealthBar");
 			}
 		}
 		else
 		{
 			if (isHealthBarBlinking)
 			{
-				StopCoroutine(BlinkHealthBar());
-				// Clearing the flag ends BlinkHealthBar's loop after its current wait. The loop
-				// always finishes on SetActive(true), so the panel is left visible.
+				StopCoroutine("BlinkHealthBar");
+				// The loop may have been stopped with the panel hidden, so it is shown again.
+				gamePlayController.healthBarPolicePanel.SetActive(true);
 				isHealthBarBlinking = false;
 			}
 		}
@@ -261,7 +261,7 @@ public class PoliceAsPlayer_DeathMode_DoubleAttack : MonoBehaviour
 
 	void OnDisable()
 	{
-		StopCoroutine(BlinkHealthBar());
+		StopCoroutine("BlinkHealthBar");
 		isHealthBarBlinking = false;
 	}
 	/// <summary>
@@ -414,11 +414,11 @@ public class PoliceAsPlayer_DeathMode_DoubleAttack : MonoBehaviour
 		{
 			return;
 		}
-		// In modes outside this list, any collider reaching here must carry trafficCar. Cars
-		// already flagged by JustCollided are ignored so one contact is not counted twice.
+		// In modes outside this list, traffic cars already flagged by JustCollided are ignored so
+		// one contact is not counted twice.
 		if ((MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE) && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.OPEN_WORLD_MODE
 			&& (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE) && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.DOUBLE_ATTACK_DEATH_MODE
-			&& incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
+			&& incomingCollision.gameObject.GetComponent<trafficCar>() != null && incomingCollision.gameObject.GetComponent<trafficCar>().isJustCollided)
 		{
 			return;
 		}

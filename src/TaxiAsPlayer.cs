@@ -154,13 +154,14 @@ public class TaxiAsPlayer : MonoBehaviour
 			if (!isHealthBarBlinking)
 			{
 				isHealthBarBlinking = true;
-				StartCoroutine (BlinkHealthBar ());
+				StartCoroutine ("BlinkHealthBar");
 			}
 		}
 		else {
 			if(isHealthBarBlinking)
 			{
-				StopCoroutine (BlinkHealthBar ());
+				StopCoroutine ("BlinkHealthBar");
+				gamePlayController.healthBarTaxiPanel.SetActive (true);
 				isHealthBarBlinking = false;
 			}
 		}
@@ -204,7 +205,7 @@ public class TaxiAsPlayer : MonoBehaviour
 
 	void OnDisable()
 	{
-		StopCoroutine (BlinkHealthBar());
+		StopCoroutine ("BlinkHealthBar");
 		isHealthBarBlinking = false;
 	}
 
@@ -345,9 +346,9 @@ public class TaxiAsPlayer : MonoBehaviour
 		if (UIControl.isCountdownGoingOn || UIControl.isGamePaused || GamePlayController.isGameEnded)
 			return;
 
-		// Outside the dash and challenge modes, a car already marked as just collided is ignored.
-		// Every collider is assumed to carry trafficCar.
-		if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && incomingCollision.gameObject.GetComponent<trafficCar> ().isJustCollided) {
+		// Outside the dash and challenge modes, a traffic car already marked as just collided is
+		// ignored.
+		if (MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE && MainMenuNew.currentSubGameMode != MainMenuNew.SubGameMode.CHALLENGE_MODE_DASH_MODE && incomingCollision.gameObject.GetComponent<trafficCar> () != null && incomingCollision.gameObject.GetComponent<trafficCar> ().isJustCollided) {
 			return;
 		}
 		string incomingObjTag = incomingCollision.collider.tag;

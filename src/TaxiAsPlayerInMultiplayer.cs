@@ -167,12 +167,13 @@ public class TaxiAsPlayerInMultiplayer : MonoBehaviour
 		if (health <= 20) {
 			if (!isHealthBarBlinking) {
 				isHealthBarBlinking = true;
-				StartCoroutine (BlinkHealthBar ());
+				StartCoroutine ("BlinkHealthBar");
 			}
 		} else {
-			// Clearing the flag is what ends the BlinkHealthBar loop, on its next check.
+			// The loop may have been stopped with the panel hidden, so it is shown again.
 			if (isHealthBarBlinking) {
-				StopCoroutine (BlinkHealthBar ());
+				StopCoroutine ("BlinkHealthBar");
+				gamePlayController.healthBarTaxiPanel.SetActive (true);
 				isHealthBarBlinking = false;
 			}
 		}
@@ -225,7 +226,7 @@ public class TaxiAsPlayerInMultiplayer : MonoBehaviour
 	void OnDisable ()
 	{
 		// The flag lets any running BlinkHealthBar loop exit once the object is enabled again.
-		StopCoroutine (BlinkHealthBar ());
+		StopCoroutine ("BlinkHealthBar");
 		isHealthBarBlinking = false;
 	}
     void OnCollisionExit(Collision incomingCollision) {

@@ -91,14 +91,14 @@ public class carCamera : MonoBehaviour {
 			targetRot = Quaternion.Euler(rotationDeathMode_View2);
 			timeToChange = 0f;
 		} else if (currentCamView == CAM_VIEW.CAM_VIEW3) {
-			thisTransform.position = new Vector3 (targetTrans.position.x, offsetDeathMode_View3.y, targetTrans.position.z + offsetDeathMode_View3.z);
-			thisTransform.rotation = Quaternion.Euler(rotationDeathMode_View3);
+			thisTransform.position = targetPos = new Vector3 (targetTrans.position.x, offsetDeathMode_View3.y, targetTrans.position.z + offsetDeathMode_View3.z);
+			thisTransform.rotation = targetRot = Quaternion.Euler(rotationDeathMode_View3);
 		} else if (currentCamView == CAM_VIEW.CAM_VIEW4) {
-			thisTransform.position = new Vector3 (targetTrans.position.x, offsetDeathMode_View4.y, targetTrans.position.z + offsetDeathMode_View4.z);
-			thisTransform.rotation = Quaternion.Euler(rotationDeathMode_View4);
+			thisTransform.position = targetPos = new Vector3 (targetTrans.position.x, offsetDeathMode_View4.y, targetTrans.position.z + offsetDeathMode_View4.z);
+			thisTransform.rotation = targetRot = Quaternion.Euler(rotationDeathMode_View4);
 		} else if (currentCamView == CAM_VIEW.CAM_VIEW5) {
-			thisTransform.position = new Vector3 (targetTrans.position.x, offsetDeathMode_View5.y, targetTrans.position.z + offsetDeathMode_View5.z);
-			thisTransform.rotation = Quaternion.Euler(rotationDeathMode_View5);
+			thisTransform.position = targetPos = new Vector3 (targetTrans.position.x, offsetDeathMode_View5.y, targetTrans.position.z + offsetDeathMode_View5.z);
+			thisTransform.rotation = targetRot = Quaternion.Euler(rotationDeathMode_View5);
 		}
 
 		// Also set for the snapping views, where the blend then simply holds the snapped pose.

@@ -64,7 +64,9 @@ public class trafficCar : MonoBehaviour
 
 	void Start ()
 	{
-		StartCoroutine (PeriodicTrackChange ());
+		// OnEnable has already started it on this first activation.
+		StopCoroutine ("PeriodicTrackChange");
+		StartCoroutine ("PeriodicTrackChange");
 		isChangingTrack = false;
 		gameObject.AddComponent<Rigidbody> ();
 		rigidBody = gameObject.GetComponent<Rigidbody> ();
@@ -99,7 +101,7 @@ public class trafficCar : MonoBehaviour
 
 	void OnDisable ()
 	{
-		StopCoroutine (PeriodicTrackChange ());
+		StopCoroutine ("PeriodicTrackChange");
 	}
 
 	void OnEnable ()
@@ -123,8 +125,8 @@ public class trafficCar : MonoBehaviour
 		trafficCarWheelSpeed = wheelTurnSpeed;
 		isBrakesOn = false;
 		brakeSpeed = 1;
-		StopCoroutine (PeriodicTrackChange ());
-		StartCoroutine (PeriodicTrackChange ());
+		StopCoroutine ("PeriodicTrackChange");
+		StartCoroutine ("PeriodicTrackChange");
 		isChangingTrack = false;
 		trackChangeDistance = 0;
 		isAbleToTrackChange = false;
@@ -211,7 +213,7 @@ public class trafficCar : MonoBehaviour
 	public void InitiateChangeTrack (bool forceFulChangeTrack)
 	{
 		// In these modes traffic never changes lane.
-		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_CHASE_MODE_RACE_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.MULTIPLAYER || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.DOUBLE_ATTACK_DEATH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.DOUBLE_ATTACK_DEATH_MODE)
+		if (MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_CHASE_MODE_RACE_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DASH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.MULTIPLAYER || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.CHALLENGE_MODE_DEATH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.ENDLESS_HUNT_MODE_DEATH_MODE || MainMenuNew.currentSubGameMode == MainMenuNew.SubGameMode.DOUBLE_ATTACK_DEATH_MODE)
 			return;
 
 		if (!forceFulChangeTrack) {
@@ -231,7 +233,7 @@ public class trafficCar : MonoBehaviour
 	{
 		// The tag match ignores case.
 		if (collision.collider.tag.ToLower ().Contains ("traffic")) {
-			StopCoroutine (PeriodicTrackChange ());
+			StopCoroutine ("PeriodicTrackChange");
 			gameObject.SetActive (false);
 			if (GamePlayController.isGameEnded)
 				return;
@@ -284,6 +286,9 @@ public class trafficCar : MonoBehaviour
 							StartCoroutine (TrackChangeOver ());
 						}
 					}
+				} else if (gameObject.activeSelf) {
+					// No side had room for the rolled distance, so this change is over as it starts.
+					StartCoroutine (TrackChangeOver ());
 				}
 			}
 		}
