@@ -148,8 +148,7 @@ public class PoliceAsMultiplayerOpponent : MonoBehaviour
             // The cast truncates toward zero, so a gap of 57.9 shows "-57".
             opponentBackArrowText.text = "-" + (int)(TaxiAsPlayer.thisPosition.z - thisPosition.z);
         }
-        // At a gap of exactly 300 neither branch runs, and the arrow keeps its last state. When
-        // the car falls behind, this arrow is not hidden here.
+        // At a gap of exactly 300 neither branch runs, and the arrow keeps its last state.
         if (thisTrans.position.z - TaxiAsPlayer.thisPosition.z > 300)
         {
             if (!opponentAheadArrow.gameObject.activeSelf)
@@ -162,7 +161,7 @@ public class PoliceAsMultiplayerOpponent : MonoBehaviour
         }
         else if (thisTrans.position.z - TaxiAsPlayer.thisPosition.z < 300)
         {
-            if (thisTrans.position.z > TaxiAsPlayer.thisPosition.z)
+            if (opponentAheadArrow.gameObject.activeSelf)
             {
                 opponentAheadArrow.gameObject.SetActive(false);
             }

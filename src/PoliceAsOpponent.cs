@@ -44,7 +44,7 @@ public class PoliceAsOpponent : MonoBehaviour
     private float time;
     private bool isJustCollided;
     public Transform carBody;
-    private float carAccRotationCounter = 6f;
+    private float carAccRotationCounter = 0f;
     private float originalHealth;
     public Transform posOfHealthBar;
     public GameObject sedan;
@@ -77,8 +77,8 @@ public class PoliceAsOpponent : MonoBehaviour
 
     public void StopAttact()
     {
-        StopCoroutine(AttackOnLeft());
-        StopCoroutine(AttackOnRight());
+        StopCoroutine("AttackOnLeft");
+        StopCoroutine("AttackOnRight");
         slotMovementFactor = 0.025f;
         isLeftArrowButtonPressed = false;
         isRightArrowButtonPressed = false;
@@ -86,8 +86,8 @@ public class PoliceAsOpponent : MonoBehaviour
 
     public void AttackOnRightSide()
     {
-        StopCoroutine(AttackOnRight());
-        StartCoroutine(AttackOnRight());
+        StopCoroutine("AttackOnRight");
+        StartCoroutine("AttackOnRight");
     }
 
     /// <summary>
@@ -104,8 +104,8 @@ public class PoliceAsOpponent : MonoBehaviour
 
     public void AttackOnLeftSide()
     {
-        StopCoroutine(AttackOnLeft());
-        StartCoroutine(AttackOnLeft());
+        StopCoroutine("AttackOnLeft");
+        StartCoroutine("AttackOnLeft");
     }
 
     private IEnumerator AttackOnLeft()

@@ -176,6 +176,10 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
             Vector2 Xfix1 = RectTransformUtility.WorldToScreenPoint(gamePlayController.mainUICamera, CarPos1);
             opponentAheadArrow.rectTransform.position = Xfix1;
         }
+        else if (opponentAheadArrow.gameObject.activeSelf)
+        {
+            opponentAheadArrow.gameObject.SetActive(false);
+        }
 
         if (health <= 20)
         {

@@ -54,7 +54,7 @@ public class TaxiAsOpponent : MonoBehaviour
 
 	public GameObject colliders;
 
-	private float carAccRotationCounter = 6f;
+	private float carAccRotationCounter = 0f;
 
 	private bool bodyRoatedUpwards;
 
@@ -633,8 +633,8 @@ public class TaxiAsOpponent : MonoBehaviour
 		}
 		if (isBrakesOn)
 		{
-			// The nose dips 0.25° per step until the counter reaches -5. Because the counter
-			// starts at 6, the first dip runs 11 steps, later dips run 5, and each release runs 5.
+			// The nose dips 0.25° per step until the counter reaches -5, and each release runs
+			// the same 5 steps back.
 			if (!bodyRoatedDownwards)
 			{
 				carBody.Rotate(new Vector3(1f, 0f, 0f), 0.25f);

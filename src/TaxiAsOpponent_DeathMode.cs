@@ -52,7 +52,7 @@ public class TaxiAsOpponent_DeathMode : MonoBehaviour
 	private float brakeSpeed;
 	private float currCarSpeed = 0;
 	private float originalHealth;
-	private float carAccRotationCounter = 6f;
+	private float carAccRotationCounter = 0f;
 	[HideInInspector]
 	public float tilt = 0.09f;
 	[HideInInspector]
@@ -691,12 +691,13 @@ public class TaxiAsOpponent_DeathMode : MonoBehaviour
 		gamePlayController.helicoptor.GetComponent<Helicoptor>().repositionAgain=true;
 		smokeEffect.SetActive (false);
 
-		yield return null;
-
-		// Applied one frame after the move. This only runs in the endless modes, where 100 is also
-		// the starting health, so a full bar matches.
+		// Applied in the frame of the move, so a hit landing before the next frame does not count
+		// the kill again. This only runs in the endless modes, where 100 is also the starting
+		// health, so a full bar matches.
 		health = 100f;
 		gamePlayController.taxiHealthBarImage.fillAmount = 1f;
+
+		yield return null;
 		yield return new WaitForSeconds (2f);
 		gamePlayController.suspectNeutralizedPanel.GetComponent<SuspectEliminatedPanel> ().RemoveAnim ();
 

@@ -45,7 +45,7 @@ public class TaxiAsOpponent_DeathMode_DoubleAttack : MonoBehaviour
 	[HideInInspector] bool isBrakesOn;
 	bool bodyRoatedUpwards;
 	bool bodyRoatedDownwards;
-	float carAccRotationCounter = 6.0f;
+	float carAccRotationCounter = 0.0f;
 
 	[HideInInspector] public float tilt = .09f; 
 	[HideInInspector] public float wheelSpeed = 800f;
@@ -924,11 +924,12 @@ public class TaxiAsOpponent_DeathMode_DoubleAttack : MonoBehaviour
 		// Respawns at lane centre, 3500 units ahead of the player.
 		this.transform.localPosition = new Vector3 (0, this.transform.localPosition.y, PoliceAsPlayer_DeathMode_DoubleAttack.thisPosition.z + 3500);
 		gamePlayController.helicoptor.GetComponent <Helicoptor> ().repositionAgain = true;
-		yield return null;
 
-		// Health is restored one frame after the respawn move.
+		// Health is restored in the frame of the respawn move, so a hit landing before the next
+		// frame does not count the kill again.
 		health = 100;
 		gamePlayController.taxiHealthBarImage.fillAmount = 1.0f;
+		yield return null;
 		yield return new WaitForSeconds (2.0f);
 		gamePlayController.suspectNeutralizedPanel.GetComponent <SuspectEliminatedPanel> ().RemoveAnim();
 

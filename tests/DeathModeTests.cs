@@ -68,6 +68,33 @@ public class DeathModeTests
     }
 
     [Fact]
+    public void TwoShotsLandingAsTheTaxiDiesCountOneElimination()
+    {
+        foreach (string mode in new[] { "PlayButtonClicked", "DoubleAttackDeathModeSelected" })
+        {
+            Game.ToMainMenu();
+            Random.InitState(5);
+            GeneralManager.instance.SetCurrentTutorialStep(TutorialManager.TUTORIAL_STEPS.TUTORIAL_DONE);
+            WeaponManager.instance.SetWeapon2(WeaponManager.WEAPON_TYPE.PLASMA_GUN);
+            Relaunch();
+            GamePlayController gpc = Enter(mode);
+            // The player keeps to the middle lane, where an eliminated taxi comes back, and fires both weapons as the taxi crosses it
+            // with 40 health left: the bazooka's 45 eliminates it, and the plasma gun's shot lands in the same frame.
+            Transform taxi = (Object.FindObjectOfType<TaxiAsOpponent_DeathMode>() ?? (MonoBehaviour)Object.FindObjectOfType<TaxiAsOpponent_DeathMode_DoubleAttack>()).transform;
+            Transform me = GameObject.Find("PlayerCar").transform, middle = new GameObject("MiddleLane").transform;
+            PlayUntil(() => System.Math.Abs(taxi.position.x) < 1f && System.Math.Abs(me.position.x) < 0.2f, 30f, "the taxi crossing the middle lane", () => middle);
+            TaxiAsOpponent_DeathMode.health = TaxiAsOpponent_DeathMode_DoubleAttack.health = 40f;
+            Commands.Execute("down FireBazookaButton");
+            Commands.Execute("down FirePlasmaGunButton");
+            PlayUntil(() => gpc.enemiesEliminatedCount > 0, 1f, "the elimination", () => middle);
+            Scenes.Run(0.5f);
+            Assert.Equal(1, gpc.enemiesEliminatedCount);
+            Assert.Equal(1, PlayerPrefs.GetInt("TotalSuspectsEliminated"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+
+    [Fact]
     public void WeaponsPanelUpgradesTheBazookaDamageForCoinsAndItHitsHarder()
     {
         Game.ToMainMenu();

@@ -176,6 +176,36 @@ public class MultiplayerTests
         Assert.DoesNotContain("Exception", police.Errors + taxi.Errors);
     }
 
+    // Each role in its own chase, fed the other car's positions as the room delivers them: the arrow to a car far ahead
+    // goes once that car is no longer far ahead, even when its position jumps behind this one.
+    [Fact]
+    public void TheAheadArrowShowsOnlyWhileTheOpponentIsFarAhead()
+    {
+        foreach (var role in new[] { MultiplayerManager.MultiplayerModeType.POLICE_AS_PLAYER, MultiplayerManager.MultiplayerModeType.TAXI_AS_PLAYER })
+        {
+            Game.ToMainMenu();
+            // The modes as a connected room sets them.
+            MainMenuNew.currentMainGameMode = MainMenuNew.MainGameMode.DASH_MODE;
+            MainMenuNew.currentSubGameMode = MainMenuNew.SubGameMode.MULTIPLAYER;
+            MainMenuNew.currentHuntMode = (MainMenuNew.HuntModeType)Enum.Parse(typeof(MainMenuNew.HuntModeType), role.ToString());
+            MultiplayerManager.instance.currentMultiplayerRole = role;
+            Engine.Run(() => UnityEngine.SceneManagement.SceneManager.LoadScene("Ingame"));
+            Game.RunUntil(() => Application.loadedLevelName == "Ingame" && !UIControl.isCountdownGoingOn, 10f, "the chase");
+            GameObject ahead = (role == MultiplayerManager.MultiplayerModeType.POLICE_AS_PLAYER ? UnityEngine.Object.FindObjectOfType<TaxiAsMultiplayerOpponent>().opponentAheadArrow
+                : UnityEngine.Object.FindObjectOfType<PoliceAsMultiplayerOpponent>().opponentAheadArrow).gameObject;
+            foreach (float gap in new[] { 2000f, 100f, 2000f, -500f })
+            {
+                byte[] data = new byte[9];
+                data[0] = (byte)'P';
+                BitConverter.GetBytes(GamePlayController.distanceTravelled + gap).CopyTo(data, 5);
+                MultiplayerManager.instance.OnRealTimeMessageReceived(true, "opponent", data);
+                Scenes.Run(0.1f);
+                Assert.Equal(gap > 1000f, ahead.activeSelf);
+            }
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+
     [Fact]
     public void TheBetScreenOpensARoomOnlyWhenTheCoinsCoverTheStake()
     {
