@@ -156,6 +156,7 @@ public class TaxiAsOpponent_DeathMode_DoubleAttack : MonoBehaviour
 			F3DPoolManager.Pools ["GeneratedPool"].Despawn (plasmaBeamTransform);
 		if (plasmaBeamAudioLoopTransform != null)
 			F3DPoolManager.Pools ["GeneratedPool"].Despawn (plasmaBeamAudioLoopTransform);
+		plasmaBeamTransform = plasmaBeamAudioLoopTransform = null;
 	}
 
 	public void FirePlasmaBeamHeavy()
@@ -172,6 +173,7 @@ public class TaxiAsOpponent_DeathMode_DoubleAttack : MonoBehaviour
 			F3DPoolManager.Pools ["GeneratedPool"].Despawn (plasmaBeamHeavyTransform);
 		if (plasmaBeamHeavyAudioLoopTransform != null)
 			F3DPoolManager.Pools ["GeneratedPool"].Despawn (plasmaBeamHeavyAudioLoopTransform);
+		plasmaBeamHeavyTransform = plasmaBeamHeavyAudioLoopTransform = null;
 	}
 
 	public void FireSoloGun()

@@ -248,7 +248,7 @@ public class DeathModeTests
     }
 
     [Fact]
-    public void ReleasingABeamAfterItsReloadLeavesTheTaxisBeamFiring()
+    public void PooledBeamsStayWithTheCarThatFiresThem()
     {
         foreach (var (kind, weapon) in new[] { ("PlasmaBeam", WeaponManager.WEAPON_TYPE.PLASMA_BEAM), ("PlasmaBeamHeavy", WeaponManager.WEAPON_TYPE.PLASMA_BEAM_HEAVY) })
         {
@@ -264,6 +264,10 @@ public class DeathModeTests
             Game.RunUntil(() => Spawned(kind), 60f, "the taxi's beam");
             Commands.Execute("up Fire" + kind + "Button"); // the finger lifts after the beam has ended
             Assert.True(Spawned(kind), kind);
+            Game.RunUntil(() => !Spawned(kind) && Commands.Execute("down Fire" + kind + "Button") != null && Spawned(kind), 10f, "the player's next beam, which reuses the taxi's pooled one");
+            Scenes.Run(0.1f);
+            Transform beam = F3DPoolManager.Pools["GeneratedPool"].spawned.First(t => t != null && t.name == kind);
+            Assert.True(System.Math.Abs(beam.position.z - PoliceAsPlayer_DeathMode_DoubleAttack.thisPosition.z) < System.Math.Abs(beam.position.z - Object.FindObjectOfType<TaxiAsOpponent_DeathMode_DoubleAttack>().transform.position.z), kind + " stays with the player");
             Assert.Empty(Engine.Exceptions);
         }
     }
