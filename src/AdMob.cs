@@ -552,6 +552,7 @@ public class AdMob : MonoBehaviour
 			Application.LoadLevel ("Ingame");
 		} else if (nextStateAfterInterstitial == NEXT_STATE_AFTER_INTERSTITIAL.NONE) {
 		}
+		nextStateAfterInterstitial = NEXT_STATE_AFTER_INTERSTITIAL.NONE;
 	}
 
 	public void HandleInterstitialLeftApplication(object sender, EventArgs args)

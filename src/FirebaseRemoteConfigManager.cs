@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Threading.Tasks;
 using Firebase;
+using Firebase.Extensions;
 using Firebase.Analytics;
 using Firebase.RemoteConfig;
 
@@ -65,7 +66,7 @@ public class FirebaseRemoteConfigManager : MonoBehaviour {
         // Each cost list has 6 entries starting at 0. The matching upgrade list has 6 entries,
         // except Damage, which has 7. An empty string marks a stat the weapon does not use. Remote
         // overrides are parsed by CreateWeaponUsableInfo and should keep the same keys and shape.
-        defaults.Add("Weapon_Bazooka_Info", "{ \"WeaponId\" : \"BAZOOKA\", \"UnlockCost\":\"0\", \"AmmoUpgradeCost\" : \"\", \"AmmoUpgrades\" : \"\", \"SpeedUpgradeCost\" : \"0,1000,1000,1000,1000,1000\", \"SpeedUpgrades\" : \"2000,2400,2800,3200,3600,4000\", \"ReloadTimeUpgradeCost\" : \"0,1000,1000,1000,1000,1000\", \"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\", \"FireDrationUpgradeCost\" : \"\", \"FireDrationUpgrades\" : \"\", \"DamageUpgradeCost\" : \"0,1000,1000,1000,1000,1000\", \"DamageUpgrades\" : \"45,50,55,60,65,79,75\" }");
+        defaults.Add("Weapon_Bazooka_Info", "{ \"WeaponId\" : \"BAZOOKA\", \"UnlockCost\":\"0\", \"AmmoUpgradeCost\" : \"\", \"AmmoUpgrades\" : \"\", \"SpeedUpgradeCost\" : \"0,1000,1000,1000,1000,1000\", \"SpeedUpgrades\" : \"2000,2400,2800,3200,3600,4000\", \"ReloadTimeUpgradeCost\" : \"0,1000,1000,1000,1000,1000\", \"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\", \"FireDrationUpgradeCost\" : \"\", \"FireDrationUpgrades\" : \"\", \"DamageUpgradeCost\" : \"0,1000,1000,1000,1000,1000\", \"DamageUpgrades\" : \"45,50,55,60,65,70,75\" }");
         defaults.Add("Weapon_MachineGun_Info", "{\n\"WeaponId\" : \"MACHINE_GUN\",\n\"UnlockCost\":\"0\",\n\"AmmoUpgradeCost\" : \"0,1000,1000,1000,1000,1000\",\n\"AmmoUpgrades\" : \"30,55,80,100,125,150\",\n\"SpeedUpgradeCost\" : \"\",\n\"SpeedUpgrades\" : \"\",\n\"ReloadTimeUpgradeCost\" : \"0,1000,1000,1000,1000,1000\",\n\"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\",\n\"FireDrationUpgradeCost\" : \"\",\n\"FireDrationUpgrades\" : \"\",\n\"DamageUpgradeCost\" : \"0,1000,1000,1000,1000,1000\",\n\"DamageUpgrades\" : \"5,10,15,20,25,30,35\"\n}");
         defaults.Add("Weapon_SoloGun_Info", "{\n\"WeaponId\" : \"SOLO_GUN\",\n\"UnlockCost\":\"5000\",\n\"AmmoUpgradeCost\" : \"0,1000,1000,1000,1000,1000\",\n\"AmmoUpgrades\" : \"30,55,80,100,125,150\",\n\"SpeedUpgradeCost\" : \"\",\n\"SpeedUpgrades\" : \"\",\n\"ReloadTimeUpgradeCost\" : \"0,1000,1000,1000,1000,1000\",\n\"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\",\n\"FireDrationUpgradeCost\" : \"\",\n\"FireDrationUpgrades\" : \"\",\n\"DamageUpgradeCost\" : \"0,1000,1000,1000,1000,1000\",\n\"DamageUpgrades\" : \"10,15,20,25,30,35,40\"\n}");
         defaults.Add("Weapon_PlasmaGun_Info", "{\n\"WeaponId\" : \"PLASMA_GUN\",\n\"UnlockCost\":\"6000\",\n\"AmmoUpgradeCost\" : \"\",\n\"AmmoUpgrades\" : \"\",\n\"SpeedUpgradeCost\" : \"0,1000,1000,1000,1000,1000\",\n\"SpeedUpgrades\" : \"1700,2100,2500,2900,3300,3800\",\n\"ReloadTimeUpgradeCost\" : \"0,1000,1000,1000,1000,1000\",\n\"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\",\n\"FireDrationUpgradeCost\" : \"\",\n\"FireDrationUpgrades\" : \"\",\n\"DamageUpgradeCost\" : \"0,1000,1000,1000,1000,1000\",\n\"DamageUpgrades\" : \"55,60,65,70,75,80,85\"\n}");
@@ -103,7 +104,7 @@ public class FirebaseRemoteConfigManager : MonoBehaviour {
         // values should keep this same shape, since they go through
         // CreateOpponentWeaponUsableInfo.
         defaults.Add("Opponent_Weapon_MachineGun_Info", "{ \"WeaponId\" : \"OPPONENT_MACHINE_GUN\", \n\t\t\t\t\"AmmoUpgrades\" : \"30,55,80,100,125,150\", \n\t\t\t\t\"SpeedUpgrades\" : \"\", \n\t\t\t\t\"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\", \n\t\t\t\t\"FireDrationUpgrades\" : \"\", \n\t\t\t\t\"DamageUpgrades\" : \"5,10,15,20,25,30,35\" }");
-        defaults.Add("Opponent_Weapon_Bazooka_Info", "{ \"WeaponId\" : \"OPPONENT_BAZOOKA\",\n\t\t\t\t\"AmmoUpgrades\" : \"\", \n\t\t\t\t\"SpeedUpgrades\" : \"2000,2400,2800,3200,3600,4000\", \n\t\t\t\t\"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\", \n\t\t\t\t\"FireDrationUpgrades\" : \"\", \n\t\t\t\t\"DamageUpgrades\" : \"45,50,55,60,65,79,75\" }");
+        defaults.Add("Opponent_Weapon_Bazooka_Info", "{ \"WeaponId\" : \"OPPONENT_BAZOOKA\",\n\t\t\t\t\"AmmoUpgrades\" : \"\", \n\t\t\t\t\"SpeedUpgrades\" : \"2000,2400,2800,3200,3600,4000\", \n\t\t\t\t\"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\", \n\t\t\t\t\"FireDrationUpgrades\" : \"\", \n\t\t\t\t\"DamageUpgrades\" : \"45,50,55,60,65,70,75\" }");
         defaults.Add("Opponent_Weapon_SoloGun_Info", "{ \"WeaponId\" : \"OPPONENT_SOLO_GUN\", \n\t\t\t\t\"AmmoUpgrades\" : \"30,55,80,100,125,150\", \n\t\t\t\t\"SpeedUpgrades\" : \"\",\n\t\t\t\t\"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\",\n\t\t\t\t\"FireDrationUpgrades\" : \"\", \n\t\t\t\t\"DamageUpgrades\" : \"10,15,20,25,30,35,40\" }");
         defaults.Add("Opponent_Weapon_PlasmaGun_Info", "{ \"WeaponId\" : \"OPPONENT_PLASMA_GUN\",\n\t\t\t\t\"AmmoUpgrades\" : \"\", \n\t\t\t\t\"SpeedUpgrades\" : \"1700,2100,2500,2900,3300,3800\",\n\t\t\t\t\"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\",\n\t\t\t\t\"FireDrationUpgrades\" : \"\", \n\t\t\t\t\"DamageUpgrades\" : \"55,60,65,70,75,80,85\" }");
         defaults.Add("Opponent_Weapon_TaserGun_Info", "{ \"WeaponId\" : \"OPPONENT_TASER_GUN\", \n\t\t\t\t\"AmmoUpgrades\" : \"\", \n\t\t\t\t\"SpeedUpgrades\" : \"\", \n\t\t\t\t\"ReloadTimeUpgrades\" : \"6,5,4,3,2,1\", \n\t\t\t\t\"FireDrationUpgrades\" : \"\", \n\t\t\t\t\"DamageUpgrades\" : \"65,70,75,80,85,90,95\" }");
@@ -207,9 +208,8 @@ public class FirebaseRemoteConfigManager : MonoBehaviour {
         DebugLog("Fetching data...");
         System.Threading.Tasks.Task fetchTask =
         FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero);
-        // Without a scheduler argument, FetchComplete runs on a thread pool thread rather than
-        // Unity's main thread, and so does everything it calls, including AssignFetchedData.
-        fetchTask.ContinueWith(FetchComplete);
+        // FetchComplete runs on Unity's main thread, since AssignFetchedData updates the managers.
+        fetchTask.ContinueWithOnMainThread(FetchComplete);
     }
     
     /// <summary>

@@ -1,4 +1,5 @@
 using Firebase;
+using Firebase.Extensions;
 using Firebase.Analytics;
 using Firebase.RemoteConfig;
 using GameAnalyticsSDK;
@@ -48,7 +49,7 @@ public class GoogleAnalyticsV4 : MonoBehaviour {
                 }).Unwrap();
             }
             return checkTask;
-        }).Unwrap().ContinueWith(task => {
+        }).Unwrap().ContinueWithOnMainThread(task => {
                 dependencyStatus = task.Result;
                 if (dependencyStatus == DependencyStatus.Available) {
                     InitializeFirebase();

@@ -59,8 +59,8 @@ public class SpalshScreen : MonoBehaviour {
 			Application.LoadLevel ("MainMenu");
 			yield return null;
 		} else {
-			// Polls once a second; forcing the counter to 100 makes the next pass without a loaded
-			// ad go straight to the menu.
+			// Polls once a second; forcing the counter to 100 skips the launch ad and goes straight
+			// to the menu.
 			while (this.gameObject.activeSelf) {
 				counter++;
 				yield return new WaitForSeconds (1f);
@@ -71,9 +71,10 @@ public class SpalshScreen : MonoBehaviour {
 						counter = 100;
 					}
 				}
-				if (AdMob.instance.IsLoaded ()) {
+				if (counter < 100 && AdMob.instance.IsLoaded ()) {
 					GeneralManager.instance.SetLocalNotifications ();
 					GeneralManager.instance.ShowInterstitial (AdMob.NEXT_STATE_AFTER_INTERSTITIAL.MAIN_MENU_SCENE);
+					break;
 				} else if (counter > 10) {
 					GeneralManager.instance.SetLocalNotifications ();
 					Application.LoadLevel ("MainMenu");

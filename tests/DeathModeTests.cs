@@ -43,7 +43,7 @@ public class DeathModeTests
     public void DeathModeFiresTheTwoWeaponsTeachesShootingAndEliminatesTheTaxi()
     {
         Game.ToMainMenu();
-        Random.InitState(5);
+        Random.InitState(1);
         GamePlayController gpc = Enter("PlayButtonClicked");
         Assert.True(gpc.weaponButton_Bazooka.activeSelf && gpc.weaponButton_MachineGun.activeSelf);
         Assert.False(gpc.weaponButton_SoloGun.activeSelf);

@@ -173,6 +173,19 @@ public class MainMenuTests
         Assert.Empty(Engine.Exceptions);
     }
 
+    // Offline, the video and the refill ad are used up and not reloaded; the third reward comes through the launch ad's interstitial.
+    [Fact]
+    public void FreeCoinsThroughTheLaunchInterstitialStayInTheMenu()
+    {
+        Menu("\"EnableLaunchAdFromLaunchNumber\": 1");
+        Environment.SetEnvironmentVariable("CHASE_OFFLINE", "1");
+        try { Do("MainMenuNew.FreeCoinsButtonPressed", "wait 0.5", "FreeCoinsPanelScript.ShowVideo", "wait 0.1", "FreeCoinsPanelScript.ShowVideo", "wait 0.1", "FreeCoinsPanelScript.ShowVideo", "wait 0.1"); }
+        finally { Environment.SetEnvironmentVariable("CHASE_OFFLINE", null); }
+        Assert.Equal(8000, Coins);
+        Assert.True(Obj("freeCoinsPanel").activeInHierarchy);
+        Assert.Empty(Engine.Exceptions);
+    }
+
     [Fact]
     public void RateUsAndSuggestions()
     {
