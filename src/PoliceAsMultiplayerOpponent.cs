@@ -174,14 +174,15 @@ public class PoliceAsMultiplayerOpponent : MonoBehaviour
             if (!isHealthBarBlinking)
             {
                 isHealthBarBlinking = true;
-                StartCoroutine(BlinkHealthBar());
+                StartCoroutine("BlinkHealthBar");
             }
         }
         else
         {
             if (isHealthBarBlinking)
             {
-                StopCoroutine(BlinkHealthBar());
+                StopCoroutine("BlinkHealthBar");
+                gamePlayController.healthBarPolicePanel.SetActive(true);
                 isHealthBarBlinking = false;
             }
         }
@@ -205,7 +206,7 @@ public class PoliceAsMultiplayerOpponent : MonoBehaviour
     private void OnDisable()
     {
         StopCoroutine(FlashLights());
-        StopCoroutine(BlinkHealthBar());
+        StopCoroutine("BlinkHealthBar");
         isHealthBarBlinking = false;
     }
 

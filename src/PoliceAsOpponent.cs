@@ -372,12 +372,13 @@ public class PoliceAsOpponent : MonoBehaviour
                 if (!this.isHealthBarBlinking)
                 {
                     this.isHealthBarBlinking = true;
-                    base.StartCoroutine(this.BlinkHealthBar());
+                    base.StartCoroutine("BlinkHealthBar");
                 }
             }
             else if (this.isHealthBarBlinking)
             {
-                base.StopCoroutine(this.BlinkHealthBar());
+                base.StopCoroutine("BlinkHealthBar");
+                this.gamePlayController.healthBarPolicePanel.SetActive(true);
                 this.isHealthBarBlinking = false;
             }
             if (this.state != POLICE_STATE.RELAX)
@@ -427,7 +428,7 @@ public class PoliceAsOpponent : MonoBehaviour
     private void OnDisable()
     {
         base.StopCoroutine(this.FlashLights());
-        base.StopCoroutine(this.BlinkHealthBar());
+        base.StopCoroutine("BlinkHealthBar");
         this.isHealthBarBlinking = false;
     }
 

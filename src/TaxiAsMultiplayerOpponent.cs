@@ -186,14 +186,15 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
             if (!isHealthBarBlinking)
             {
                 isHealthBarBlinking = true;
-                StartCoroutine(BlinkHealthBar());
+                StartCoroutine("BlinkHealthBar");
             }
         }
         else
         {
             if (isHealthBarBlinking)
             {
-                StopCoroutine(BlinkHealthBar());
+                StopCoroutine("BlinkHealthBar");
+                gamePlayController.healthBarTaxiPanel.SetActive(true);
                 isHealthBarBlinking = false;
             }
         }
@@ -213,7 +214,7 @@ public class TaxiAsMultiplayerOpponent : MonoBehaviour
 
     void OnDisable()
     {
-        StopCoroutine(BlinkHealthBar());
+        StopCoroutine("BlinkHealthBar");
         isHealthBarBlinking = false;
     }
 

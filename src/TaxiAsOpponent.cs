@@ -446,12 +446,13 @@ public class TaxiAsOpponent : MonoBehaviour
 			if (!isHealthBarBlinking)
 			{
 				isHealthBarBlinking = true;
-				StartCoroutine(BlinkHealthBar());
+				StartCoroutine("BlinkHealthBar");
 			}
 		}
 		else if (isHealthBarBlinking)
 		{
-			StopCoroutine(BlinkHealthBar());
+			StopCoroutine("BlinkHealthBar");
+			gamePlayController.healthBarTaxiPanel.SetActive(true);
 			isHealthBarBlinking = false;
 		}
 		if (!gamePlayController.opponentBackArrow.gameObject.activeSelf)
@@ -478,7 +479,7 @@ public class TaxiAsOpponent : MonoBehaviour
 
 	private void OnDisable()
 	{
-		StopCoroutine(BlinkHealthBar());
+		StopCoroutine("BlinkHealthBar");
 		isHealthBarBlinking = false;
 	}
 

@@ -364,16 +364,17 @@ public class TaxiAsOpponent_DeathMode : MonoBehaviour
 			}
 		}
 
-		// At 20 health or less the taxi bar blinks. The blink loop ends on its own once
-		// isHealthBarBlinking is false, and it always ends with the panel shown.
+		// At 20 health or less the taxi bar blinks. Above that the blink loop is stopped and the
+		// panel shown.
 		if (health <= 20f) {
 			if (!isHealthBarBlinking) {
 				isHealthBarBlinking = true;
-				StartCoroutine (BlinkHealthBar ());
+				StartCoroutine ("BlinkHealthBar");
 			}
 		} else {
 			if (isHealthBarBlinking) {
-				StopCoroutine (BlinkHealthBar ());
+				StopCoroutine ("BlinkHealthBar");
+				gamePlayController.healthBarTaxiPanel.SetActive (true);
 				isHealthBarBlinking = false;
 			}
 		}
@@ -395,7 +396,7 @@ public class TaxiAsOpponent_DeathMode : MonoBehaviour
 
 	void OnDisable ()
 	{
-		StopCoroutine (BlinkHealthBar ());
+		StopCoroutine ("BlinkHealthBar");
 		isHealthBarBlinking = false;
 	}
 

@@ -601,14 +601,15 @@ public class TaxiAsOpponent_DeathMode_DoubleAttack : MonoBehaviour
 			if(!isHealthBarBlinking)
 			{
 				isHealthBarBlinking = true;
-				StartCoroutine (BlinkHealthBar ());
+				StartCoroutine ("BlinkHealthBar");
 			}
 		}
 		else
 		{
 			if(isHealthBarBlinking)
 			{
-				StopCoroutine (BlinkHealthBar ());
+				StopCoroutine ("BlinkHealthBar");
+				gamePlayController.healthBarTaxiPanel.SetActive (true);
 				isHealthBarBlinking = false;
 			}
 		}
@@ -645,14 +646,13 @@ public class TaxiAsOpponent_DeathMode_DoubleAttack : MonoBehaviour
 
 	void OnDisable()
 	{
-		StopCoroutine (BlinkHealthBar ());
+		StopCoroutine ("BlinkHealthBar");
 		isHealthBarBlinking = false;
 	}
 
 	IEnumerator BlinkHealthBar()
 	{
-		// Once the flag is cleared, the current pass still finishes, so a normal exit leaves the
-		// panel shown.
+		// Update stops this loop by name once health is above 20, and shows the panel again.
 		while (isHealthBarBlinking) {
 			yield return new WaitForSeconds (.5f);
 			gamePlayController.healthBarTaxiPanel.SetActive (false);
