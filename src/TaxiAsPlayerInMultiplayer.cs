@@ -225,7 +225,7 @@ public class TaxiAsPlayerInMultiplayer : MonoBehaviour
 
 	void OnDisable ()
 	{
-		// The flag lets any running BlinkHealthBar loop exit once the object is enabled again.
+		// The blink loop stops here, and the cleared flag lets it start afresh once the object is enabled again.
 		StopCoroutine ("BlinkHealthBar");
 		isHealthBarBlinking = false;
 	}
